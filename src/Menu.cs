@@ -1,0 +1,523 @@
+using UnityEngine;
+using UnityEngine.UI;
+using System;
+
+public class Menu : Persistent<Menu>
+{
+
+#region Declaring variables
+
+	public GameObject GamePlayCanvasParent;
+
+	public GameObject MenuCanvasParent;
+
+	public GameObject gameLogo;
+
+	public GameObject playBtn;
+
+	public GameObject achievementBtn;
+
+	public GameObject shopBtn;
+
+	public GameObject leaderBoardBtn;
+
+	public GameObject freeCoinsBtn;
+
+	public GameObject soundbtn;
+
+	public GameObject settingsBtn;
+
+	public GameObject BlackscreenforWindows;
+
+	public GameObject SettingsPopup;
+
+	public GameObject FreecoinsPopUp;
+
+	public GameObject PopupsContainer;
+
+	public GameObject BlackPanelForFading;
+
+	private GameObject AdvertisGo;
+
+	private TransitionHandler gamelogoTransitionHandler;
+
+	private TransitionHandler playBtnTransitionHandler;
+
+	private TransitionHandler achievementBtnTransitionHandler;
+
+	private TransitionHandler shopBtnTransitionHandler;
+
+	private TransitionHandler leaderBoardBtnTransitionHandler;
+
+	private TransitionHandler freeCoinsBtnTransitionHandler;
+
+	private TransitionHandler soundbtnTransitionHandler;
+
+	private TransitionHandler settingsBtnTransitionHandler;
+
+	private TransitionHandler NoAdsBtnHandler;
+
+	private TransitionHandler settingsTransitionHandler;
+
+	internal TransitionHandler popupsTransitionHandler;
+
+	private TransitionHandler sceneFadingPanelTransitionHandler;
+
+	public string state = string.Empty;
+
+	private TransitionHandler BlackScreenTransitionHandler;
+
+#endregion  Declaring Variables
+
+	private void Awake ()
+	{
+
+		GoogleAnalytics.StartTracking (); 
+
+		Persistent<SaveAndLoad>.Instance.loadData();
+
+		// load interstitial
+		Persistent<Advertis>.Instance.RequestInterstitial();
+
+		Screen.sleepTimeout=-1;
+	}
+
+	// Use this for initialization
+	void Start ()
+	{
+		unfadeScreen ();
+
+		Persistent<SoundToggler>.Instance.toggle_soundOn ();
+	}
+
+
+	public void loadMenu ()
+	{
+		// This handler is a one-shot callback for the unfade tween. It is removed first so that a
+		// later fade on the same panel does not run loadMenu again and re-add every button
+		// listener.
+		sceneFadingPanelTransitionHandler.calBackFunNoParameter-=loadMenu;
+		// getreferences for this function
+		getAllReferences();
+
+
+		// add  box listeners
+		addTouchListeners();
+
+		Persistent<Advertis>.Instance.HideBanner ();
+		Persistent<Advertis>.Instance.ShowInterstitial ();
+
+	} // load menu method ends 
+
+	private void getAllReferences ()
+	{
+		gamelogoTransitionHandler = gameLogo.GetComponent<TransitionHandler> ();
+		gamelogoTransitionHandler.intiPosition ();
+
+		playBtnTransitionHandler = playBtn.GetComponent<TransitionHandler> ();
+		playBtnTransitionHandler.intiPosition ();
+
+		achievementBtnTransitionHandler = achievementBtn.GetComponent<TransitionHandler> ();
+		achievementBtnTransitionHandler.intiPosition ();
+
+		shopBtnTransitionHandler = shopBtn.GetComponent<TransitionHandler> ();
+		shopBtnTransitionHandler.intiPosition ();
+
+		leaderBoardBtnTransitionHandler = leaderBoardBtn.GetComponent<TransitionHandler> ();
+		leaderBoardBtnTransitionHandler.intiPosition ();
+
+		freeCoinsBtnTransitionHandler = freeCoinsBtn.GetComponent<TransitionHandler> ();
+		freeCoinsBtnTransitionHandler.intiPosition ();
+
+		soundbtnTransitionHandler = soundbtn.GetComponent<TransitionHandler> ();
+		soundbtnTransitionHandler.intiPosition ();
+
+		settingsBtnTransitionHandler = settingsBtn.GetComponent<TransitionHandler> ();
+		settingsBtnTransitionHandler.intiPosition ();
+
+		NoAdsBtnHandler = FreecoinsPopUp.GetComponent<TransitionHandler> ();
+
+
+		popupsTransitionHandler = PopupsContainer.GetComponent<TransitionHandler> ();
+		popupsTransitionHandler.intiPosition ();
+
+		BlackScreenTransitionHandler = BlackscreenforWindows.GetComponent<TransitionHandler> ();
+
+		// The fade panel is deactivated only after the unfade has finished, so it no longer blocks
+		// touches on the menu buttons.
+		sceneFadingPanelTransitionHandler.gameObject.SetActive(false);
+
+		AdvertisGo = GameObject.FindGameObjectWithTag ("Advertis");
+
+		createMenuSceneAnimation ();
+	}
+
+	private void createMenuSceneAnimation ()
+	{
+		loadTittleClip ();
+	}
+
+	private void loadTittleClip ()
+	{
+		Debug.Log ("loadTittleClip");
+		// This is a chained animation: the buttons fly in only once the logo tween completes.
+		// loadButtons then removes itself so that the logo's later tweens do not start them again.
+		gamelogoTransitionHandler.calBackFunNoParameter += loadButtons;
+		gamelogoTransitionHandler.moveY (f:1f, y:81f, easetype:LeanTweenType.easeInOutElastic, isOnScreen:true);
+
+	}
+
+	void loadButtons ()
+	{
+		Debug.Log ("load buttons");
+
+		gamelogoTransitionHandler.calBackFunNoParameter -= loadButtons;
+
+		playBtnTransitionHandler.moveY (f:0.8f, y:-279, easetype:LeanTweenType.easeInOutElastic, isOnScreen:false);
+
+		achievementBtnTransitionHandler.moveY (f:1f, y:-268, easetype:LeanTweenType.easeInOutElastic, isOnScreen:false);
+
+		shopBtnTransitionHandler.moveY (f:1f, y:-270, easetype:LeanTweenType.easeInOutElastic, isOnScreen:false);
+
+		settingsBtnTransitionHandler.moveY (f:1.2f, y:285, easetype:LeanTweenType.easeInOutElastic, isOnScreen:false);
+
+
+		// The sound button is the last tween to run (1.2f), so when it completes, state is set to
+		// idle. Until then Update ignores the back key.
+		soundbtnTransitionHandler.calBackFunNoParameter+=changeStateToIdle;
+
+		soundbtnTransitionHandler.moveY (f:1.2f, y:285, easetype:LeanTweenType.easeInOutElastic, isOnScreen:false);
+
+
+	}
+
+	private void unloadMenuButtons()
+	{
+		Debug.Log ("unload buttons");
+
+		playBtnTransitionHandler.moveY (f:0.8f, y:-581, easetype:LeanTweenType.easeInOutElastic, isOnScreen:false);
+
+		achievementBtnTransitionHandler.moveY (f:1f, y:-572, easetype:LeanTweenType.easeInOutElastic, isOnScreen:false);
+
+		shopBtnTransitionHandler.moveY (f:1f, y:-572, easetype:LeanTweenType.easeInOutElastic, isOnScreen:false);
+
+		leaderBoardBtnTransitionHandler.moveY (f:1.2f, y:-549, easetype:LeanTweenType.easeInOutElastic, isOnScreen:false);
+
+		settingsBtnTransitionHandler.moveY (f:1.2f, y:600, easetype:LeanTweenType.easeInOutElastic, isOnScreen:false);
+
+		soundbtnTransitionHandler.moveY (f:1.2f, y:600, easetype:LeanTweenType.easeInOutElastic, isOnScreen:true);
+	}
+
+	void addTouchListeners ()
+	{
+
+		playBtn.GetComponent<Button> ().onClick.AddListener (() => {
+
+			Persistent<Advertis>.Instance.ShowInterstitial ();
+
+			Persistent<AudioHandler>.Instance.PlaybtnPressSound();
+
+			GoogleAnalytics.Client.SendEventHit("Home Screen","Play","playBtn",1);
+
+			Debug.Log("user data:"+PlayerData.newuser);
+
+			// While state is "playmode", the back key no longer opens the quit confirmation. It is
+			// never set back to idle on this path.
+			this.state="playmode";
+
+			// A newuser value of 0 sends the player through the tutorial before the fade. The
+			// tutorial starts only after the sound button's unload tween finishes.
+			if(PlayerData.newuser==0){
+			GoogleAnalytics.Client.SendEventHit("Home Screen","Play","playBtn",1);
+			unloadMenuButtons();
+			// This is added after unloadMenuButtons started the tween, which is fine because the
+			// tween completes at a later frame.
+			soundbtnTransitionHandler.calBackFunNoParameter+=loadTutorial;
+			}
+			else{
+			GoogleAnalytics.Client.SendEventHit("Home Screen","Play","playBtn",1);
+			unloadMenuButtons();
+			fadeScreen();
+			}
+		});
+
+		shopBtn.GetComponent<Button> ().onClick.AddListener (() => {
+
+			Persistent<AudioHandler>.Instance.PlaybtnPressSound();
+
+		});
+
+		achievementBtn.GetComponent<Button> ().onClick.AddListener (() => {
+
+			
+			Persistent<AudioHandler>.Instance.PlaybtnPressSound();
+
+			GoogleAnalytics.Client.SendEventHit("Home Screen","Achievements","achievementsBtn",1);
+
+		});
+
+		settingsBtn.GetComponent<Button> ().onClick.AddListener (() => {
+
+			
+			Persistent<AudioHandler>.Instance.PlaybtnPressSound();
+
+			SettingsPopup.SetActive(true);
+
+			activateBlackScreenForWindows();
+
+			Persistent<SettingPopupHandler>.Instance.activateSettingPopup();
+
+		});
+
+		leaderBoardBtn.GetComponent<Button> ().onClick.AddListener (() => {
+
+			
+			Persistent<AudioHandler>.Instance.PlaybtnPressSound();
+
+
+		});
+
+		freeCoinsBtn.GetComponent<Button> ().onClick.AddListener (() => {
+
+
+			Persistent<AudioHandler>.Instance.PlaybtnPressSound();
+			FreecoinsPopUp.SetActive(true);
+
+		}
+		);
+
+		soundbtn.GetComponent<Button>().onClick.AddListener(() => {
+
+			Persistent<AudioHandler>.Instance.PlaybtnPressSound();
+
+		});
+	}// add touch listeneres ends here
+
+
+	void loadTutorial ()
+	{
+		soundbtnTransitionHandler.calBackFunNoParameter -= loadTutorial;
+		Persistent<TutorialHandler>.Instance.calbck += fadeScreen;
+		Persistent<TutorialHandler>.Instance.activateTutorial ();
+	}
+
+	public void MoreGames ()
+	{
+		Application.OpenURL ("https://play.google.com/store/apps/dev?id=0000000000000000000");
+
+		GoogleAnalytics.Client.SendEventHit("Engagement","More games","moreg ames",1);
+	}
+
+	public void  FollowOnGPlus()
+	{
+		Application.OpenURL ("https://plus.google.com/+ExampleStudio");
+
+		if(PlayerPrefs.GetString("FollowGPlus")=="false"){
+			PlayerPrefs.SetString("FollowGPlus","true");
+		}
+			GoogleAnalytics.Client.SendEventHit("Engagement","Follow g+","free hints",1);
+	}
+
+	public void fadeScreen ()
+	{
+
+		// The check compares the whole delegate, so the removal happens only when fadeScreen is
+		// the sole subscriber.
+		if (Persistent<TutorialHandler>.Instance.calbck == fadeScreen) {
+			Persistent<TutorialHandler>.Instance.calbck -= fadeScreen;
+		}
+
+		sceneFadingPanelTransitionHandler.calBackFunNoParameter += loadLoop;
+		// from and to are both 1, so the panel snaps to opaque for the length of the tween. Its
+		// completion then switches canvases in loadLoop.
+		sceneFadingPanelTransitionHandler.changeAlphaValue (from:1f,
+		                                                    to:1f, 
+		                                                    easetype:LeanTweenType.linear, 
+		                                                    isUsingFrom:true, 
+		                                                    isActivatePanel:true);
+
+		// Saving happens here so that both the tutorial path and the direct path mark the player
+		// as no longer new.
+		Persistent<SaveAndLoad>.Instance.savenewuser();
+	}
+	
+	public void unfadeScreen ()
+	{
+
+		// The fading handler is fetched here rather than in getAllReferences, because Start runs
+		// unfadeScreen before loadMenu, and loadMenu and fadeScreen both need this field already
+		// set.
+		sceneFadingPanelTransitionHandler = BlackPanelForFading.GetComponent<TransitionHandler> ();
+
+		sceneFadingPanelTransitionHandler.calBackFunNoParameter += loadMenu;
+		// The screen starts at 0.8 alpha and clears to 0. On completion it calls loadMenu, which
+		// builds the menu animations.
+		sceneFadingPanelTransitionHandler.changeAlphaValue (from:0.8f,
+	                                                    to:0f, 
+		                                                easetype:LeanTweenType.linear, 
+		                                                isUsingFrom:true,
+		                                                isActivatePanel:true);
+	}
+
+	public void rateUs ()
+	{
+		Application.OpenURL ("https://play.google.com/store/apps/details?id=com.example.fruits.shootinggame.archery");
+
+		// Rateus is only ever stored as "true" here. Any other stored value, including the
+		// missing-key default, leads to one analytics hit and the flag being set.
+		if(PlayerPrefs.GetString("Rateus")=="false"){
+			PlayerPrefs.SetString("Rateus","true");
+			PlayerData.rateus="true";
+		
+				GoogleAnalytics.Client.SendEventHit("Home Screen","Free Coins","RateUs",1);
+
+
+		}
+	     else if(PlayerPrefs.GetString("Rateus")!="true"){
+	      	        PlayerPrefs.SetString("Rateus","true");
+			   PlayerData.rateus="true";
+
+			GoogleAnalytics.Client.SendEventHit("Home Screen","Free Coins","RateUs",1);
+
+		 }
+		
+	}
+
+	public void showLeaderBoard ()
+	{
+
+	}//leader board ends
+
+
+
+	public void CustomerSupportViaEmail(){
+		EnDec endec=new EnDec();
+		string siteKeyDec="SITE_KEY_PLACEHOLDER";
+		string ID=endec.Encrypt(Persistent<Native>.Instance.GetDeviceID (),siteKeyDec);
+
+		// The subject carries the device ID encrypted with the site key, so support can identify
+		// the device without it being sent in plain form.
+		EtceteraAndroid.showEmailComposer("support@studio.example","FSA Reference ID: "+ID,"Type here", true);
+		GoogleAnalytics.Client.SendEventHit("Home Screen","Settings","Drop mail",1);
+	}
+
+	public void LikeOnFacebook(){
+		Application.OpenURL ("https://www.facebook.com/ExampleStudio");
+
+		// This "false" branch credits a message but does not store the flag, so it repeats on
+		// later taps.
+		if(PlayerPrefs.GetString("FBLikeUs") == "false") {
+			Persistent<GenericPopUPHandler>.Instance.activateGenericMessage(title:"Congrats!",symbol:"100 coins credited");
+			PlayerData.fblike="true";
+		}
+		else if(PlayerPrefs.GetString("FBLikeUs")!="true"){
+			PlayerData.fblike="true";
+						PlayerPrefs.SetString("FBLikeUs","true");
+						GoogleAnalytics.Client.SendEventHit("Home Screen","Free Coins","LikeOnFb",1);
+				}
+		
+	}
+
+	public void  activateBlackScreenForWindows()
+	{
+		// isUsingFrom is false, so the dimmer fades from its current alpha to 0.5 behind a popup.
+		BlackScreenTransitionHandler.changeAlphaValue(from:1f, 
+		                                              to:0.5f, 
+		                                              easetype:LeanTweenType.linear,
+		                                              isUsingFrom:false,
+		                                              isActivatePanel:true);
+	}
+
+	public void  inactivateBlackScreenForWindows()
+	{
+		BlackScreenTransitionHandler.changeAlphaValue(from:1f, 
+		                                              to:0f, 
+		                                              easetype:LeanTweenType.linear, 
+		                                              isUsingFrom:true, 
+		                                              isActivatePanel:false);
+		
+	}
+
+	internal void changeStateToIdle ()
+	{
+		// The unsubscribe happens only when this method is the sole callback. If loadTutorial is
+		// also attached, changeStateToIdle stays subscribed.
+		if (soundbtnTransitionHandler.calBackFunNoParameter == changeStateToIdle) {
+			soundbtnTransitionHandler.calBackFunNoParameter -= changeStateToIdle;
+		}
+		this.state = "idle";
+	}
+
+	internal void loadLoop ()
+	{
+		if (sceneFadingPanelTransitionHandler.calBackFunNoParameter != null) {
+			sceneFadingPanelTransitionHandler.calBackFunNoParameter -= loadLoop;
+		}
+
+		// The tutorial callback is cleared before a new user's tutorial is closed, and then the
+		// menu canvas is swapped for the gameplay canvas.
+		if (sceneFadingPanelTransitionHandler.calBackFunNoParameter == loadLoop) {
+			sceneFadingPanelTransitionHandler.calBackFunNoParameter -= loadLoop;
+		}
+
+		if (Persistent<TutorialHandler>.Instance.calbck == loadLoop) {
+			Persistent<TutorialHandler>.Instance.calbck -= loadLoop;
+		}
+
+		if (PlayerData.newuser == 0) {
+			Persistent<TutorialHandler>.Instance.deactivateTutorial (0.1f);
+		}
+		removeAlllisteners ();
+		MenuCanvasParent.SetActive (false);
+		GamePlayCanvasParent.SetActive (true);
+		// This hands control to the gameplay state machine, moving from "menu" to "init".
+		Persistent<GameState>.Instance.changeState ("menu", "init");
+
+	}
+	
+	/// <summary>
+	/// Every chained callback is removed so that later tweens on these shared handlers cannot
+	/// re-enter menu code once gameplay has started.
+	/// </summary>
+	private void removeAlllisteners ()
+	{
+
+		if (Persistent<TutorialHandler>.Instance.calbck == fadeScreen) {
+			Persistent<TutorialHandler>.Instance.calbck -= fadeScreen;
+		}
+
+		if (sceneFadingPanelTransitionHandler.calBackFunNoParameter == loadLoop) {
+			sceneFadingPanelTransitionHandler.calBackFunNoParameter -= loadLoop;
+		}
+
+		if (sceneFadingPanelTransitionHandler.calBackFunNoParameter == loadMenu) {
+			sceneFadingPanelTransitionHandler.calBackFunNoParameter -= loadMenu;
+		}
+		
+		if (gamelogoTransitionHandler.calBackFunNoParameter == loadButtons) {
+			gamelogoTransitionHandler.calBackFunNoParameter -= loadButtons;
+		}
+		
+		if (soundbtnTransitionHandler.calBackFunNoParameter == loadTutorial) {
+			soundbtnTransitionHandler.calBackFunNoParameter -= loadTutorial;
+		}
+		if (Persistent<TutorialHandler>.Instance.calbck == fadeScreen) {
+			Persistent<TutorialHandler>.Instance.calbck -= fadeScreen;
+		}
+	}
+
+	void Update(){
+		if (Input.GetKeyDown (KeyCode.Escape)) {
+			Debug.Log ("active"+state);
+			// An empty state covers a back press before the intro animation sets the state to
+			// idle.
+			if(state == "idle" || state ==string.Empty){
+				Persistent<ConfirmHandler>.Instance.activateGConfirmPop();
+			}
+		}
+
+		// This runs every frame, so a banner never stays visible while the menu is active.
+		Persistent<Advertis>.Instance.HideBanner();
+	}
+
+}

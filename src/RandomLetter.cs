@@ -1,0 +1,58 @@
+using System;
+using UnityEngine;
+
+/// <summary>
+/// These are random helpers built on two shared System.Random instances.
+/// </summary>
+public static class RandomLetter
+{
+    static System.Random _random = new System.Random();
+    static System.Random rand = new System.Random();
+    public static char GetLetter()
+    {
+        // The result is only 'a' or 'b', because the upper bound is exclusive.
+        int num = _random.Next(0, 2);
+        char let = (char)('a' + num);
+        return let;
+    }
+    public static int getRandomNumber()
+    {
+        int num = _random.Next(0,10); 
+        return num;
+    }
+
+    /// <summary>
+    /// The maximum is exclusive. min must be at most max, or an exception is thrown.
+    /// </summary>
+    public static int getRandomNumber(int min,int max)
+    {
+        return rand.Next(min, max);
+    }
+    public static int[] getNRandomNumber(int min,int max, int N)
+    {
+        int[] nrandomArray = new int[N];
+        for (int i = 0; i < N; i++)
+        {
+            nrandomArray[i] = _random.Next(min, max);
+        }
+        return nrandomArray;
+    }
+
+    public static void randomBool()
+    {
+
+    }
+    public static int getRandomXposition(int min, int max)
+    {
+        int num = _random.Next(min,max);
+        return num;
+    }
+
+    public static int getRandomNegativeOrPositive()
+    {
+        // The result is -1, 0 or 1, since Next() is non-negative.
+        int num = (_random.Next() % 3) - 1;
+        return num;
+    }
+
+}
