@@ -70,6 +70,7 @@ public class FruitEmitter : Persistent<FruitEmitter>
 
     public void randomTimeFruit(int randfruitindex)
         {
+        Persistent<ObjectClassPool>.Instance.createNormalFruits("Fruits", randfruitindex);
         }
     public void stopFruitMachine()
         {

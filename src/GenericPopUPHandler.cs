@@ -112,6 +112,7 @@ public class GenericPopUPHandler : Persistent<GenericPopUPHandler> {
 
     public void activateTimerPopUp(string tittle,  string comment)
     {
+        gameObject.SetActive(true);
         Comment2_text.SetActive(false);
         Comment3_text.SetActive(false);
 
@@ -128,6 +129,7 @@ public class GenericPopUPHandler : Persistent<GenericPopUPHandler> {
     }
     public void activatemaxedOutPopUp(string tittle, string comment) 
     {
+        gameObject.SetActive(true);
         Comment3_text.SetActive(false);
         // UpgradeBtn is switched on here and then off at the end, so it ends hidden. The same
         // holds in the methods below.
@@ -147,6 +149,7 @@ public class GenericPopUPHandler : Persistent<GenericPopUPHandler> {
 
     public void activateCustomisedComment(string tittle, string comment)
     {
+        gameObject.SetActive(true);
         Comment2_text.SetActive(false);
         Comment3_text.SetActive(false);
         UpgradeBtn.SetActive(true);
@@ -162,6 +165,7 @@ public class GenericPopUPHandler : Persistent<GenericPopUPHandler> {
         }
     public void activateNotEnoughCoinsPopUp(string tittle)
     {
+        gameObject.SetActive(true);
         stringForGoogleAnalytics = tittle;
         Comment2_text.SetActive(false);
         Comment3_text.SetActive(false);
@@ -210,6 +214,7 @@ public class GenericPopUPHandler : Persistent<GenericPopUPHandler> {
 
     public void activatecoinPurchasePopup(string tittle,string coins)
         {
+        gameObject.SetActive(true);
         Comment2_text.SetActive(false);
         Comment3_text.SetActive(false);
         UpgradeBtn.SetActive(true);
@@ -226,6 +231,7 @@ public class GenericPopUPHandler : Persistent<GenericPopUPHandler> {
 
     public void activateGenericMessage(string tittle, string message)
         {
+        gameObject.SetActive(true);
         Comment2_text.SetActive(false);
         Comment3_text.SetActive(false);
         UpgradeBtn.SetActive(true);

@@ -163,7 +163,7 @@ public class Menu : Persistent<Menu>
 		// This is a chained animation: the buttons fly in only once the logo tween completes.
 		// loadButtons then removes itself so that the logo's later tweens do not start them again.
 		gamelogoTransitionHandler.calBackFunNoParameter += loadButtons;
-		gamelogoTransitionHandler.moveY (f:1f, y:81f, easetype:LeanTweenType.easeInOutElastic, isOnScreen:true);
+		gamelogoTransitionHandler.moveY (time:1f, positionY:81f, leanType:LeanTweenType.easeInOutElastic, onCompleteFunction:true);
 
 	}
 
@@ -173,20 +173,22 @@ public class Menu : Persistent<Menu>
 
 		gamelogoTransitionHandler.calBackFunNoParameter -= loadButtons;
 
-		playBtnTransitionHandler.moveY (f:0.8f, y:-279, easetype:LeanTweenType.easeInOutElastic, isOnScreen:false);
+		playBtnTransitionHandler.moveY (time:0.8f, positionY:-279, leanType:LeanTweenType.easeInOutElastic, onCompleteFunction:false);
 
-		achievementBtnTransitionHandler.moveY (f:1f, y:-268, easetype:LeanTweenType.easeInOutElastic, isOnScreen:false);
+		achievementBtnTransitionHandler.moveY (time:1f, positionY:-268, leanType:LeanTweenType.easeInOutElastic, onCompleteFunction:false);
 
-		shopBtnTransitionHandler.moveY (f:1f, y:-270, easetype:LeanTweenType.easeInOutElastic, isOnScreen:false);
+		shopBtnTransitionHandler.moveY (time:1f, positionY:-270, leanType:LeanTweenType.easeInOutElastic, onCompleteFunction:false);
 
-		settingsBtnTransitionHandler.moveY (f:1.2f, y:285, easetype:LeanTweenType.easeInOutElastic, isOnScreen:false);
+		settingsBtnTransitionHandler.moveY (time:1.2f, positionY:285, leanType:LeanTweenType.easeInOutElastic, onCompleteFunction:false);
 
 
-		// The sound button is the last tween to run (1.2f), so when it completes, state is set to
-		// idle. Until then Update ignores the back key.
+		// This tween has no completion callback, so changeStateToIdle stays subscribed and runs
+		// when a later sound button tween with one completes (the unload on Play). Until then the
+		// state keeps its last value: empty at the first start, which Update also accepts for the
+		// back key.
 		soundbtnTransitionHandler.calBackFunNoParameter+=changeStateToIdle;
 
-		soundbtnTransitionHandler.moveY (f:1.2f, y:285, easetype:LeanTweenType.easeInOutElastic, isOnScreen:false);
+		soundbtnTransitionHandler.moveY (time:1.2f, positionY:285, leanType:LeanTweenType.easeInOutElastic, onCompleteFunction:false);
 
 
 	}
@@ -195,17 +197,17 @@ public class Menu : Persistent<Menu>
 	{
 		Debug.Log ("unload buttons");
 
-		playBtnTransitionHandler.moveY (f:0.8f, y:-581, easetype:LeanTweenType.easeInOutElastic, isOnScreen:false);
+		playBtnTransitionHandler.moveY (time:0.8f, positionY:-581, leanType:LeanTweenType.easeInOutElastic, onCompleteFunction:false);
 
-		achievementBtnTransitionHandler.moveY (f:1f, y:-572, easetype:LeanTweenType.easeInOutElastic, isOnScreen:false);
+		achievementBtnTransitionHandler.moveY (time:1f, positionY:-572, leanType:LeanTweenType.easeInOutElastic, onCompleteFunction:false);
 
-		shopBtnTransitionHandler.moveY (f:1f, y:-572, easetype:LeanTweenType.easeInOutElastic, isOnScreen:false);
+		shopBtnTransitionHandler.moveY (time:1f, positionY:-572, leanType:LeanTweenType.easeInOutElastic, onCompleteFunction:false);
 
-		leaderBoardBtnTransitionHandler.moveY (f:1.2f, y:-549, easetype:LeanTweenType.easeInOutElastic, isOnScreen:false);
+		leaderBoardBtnTransitionHandler.moveY (time:1.2f, positionY:-549, leanType:LeanTweenType.easeInOutElastic, onCompleteFunction:false);
 
-		settingsBtnTransitionHandler.moveY (f:1.2f, y:600, easetype:LeanTweenType.easeInOutElastic, isOnScreen:false);
+		settingsBtnTransitionHandler.moveY (time:1.2f, positionY:600, leanType:LeanTweenType.easeInOutElastic, onCompleteFunction:false);
 
-		soundbtnTransitionHandler.moveY (f:1.2f, y:600, easetype:LeanTweenType.easeInOutElastic, isOnScreen:true);
+		soundbtnTransitionHandler.moveY (time:1.2f, positionY:600, leanType:LeanTweenType.easeInOutElastic, onCompleteFunction:true);
 	}
 
 	void addTouchListeners ()
@@ -328,13 +330,13 @@ public class Menu : Persistent<Menu>
 		}
 
 		sceneFadingPanelTransitionHandler.calBackFunNoParameter += loadLoop;
-		// from and to are both 1, so the panel snaps to opaque for the length of the tween. Its
-		// completion then switches canvases in loadLoop.
-		sceneFadingPanelTransitionHandler.changeAlphaValue (from:1f,
-		                                                    to:1f, 
-		                                                    easetype:LeanTweenType.linear, 
-		                                                    isUsingFrom:true, 
-		                                                    isActivatePanel:true);
+		// The panel fades to opaque over one second. Its completion then switches canvases in
+		// loadLoop.
+		sceneFadingPanelTransitionHandler.changeAlphaValue (time:1f,
+		                                                    toTransparenecy:1f, 
+		                                                    leanType:LeanTweenType.linear, 
+		                                                    onCompleteFunction:true, 
+		                                                    setActive:true);
 
 		// Saving happens here so that both the tutorial path and the direct path mark the player
 		// as no longer new.
@@ -350,13 +352,13 @@ public class Menu : Persistent<Menu>
 		sceneFadingPanelTransitionHandler = BlackPanelForFading.GetComponent<TransitionHandler> ();
 
 		sceneFadingPanelTransitionHandler.calBackFunNoParameter += loadMenu;
-		// The screen starts at 0.8 alpha and clears to 0. On completion it calls loadMenu, which
+		// The panel clears to alpha 0 over 0.8 seconds. On completion it calls loadMenu, which
 		// builds the menu animations.
-		sceneFadingPanelTransitionHandler.changeAlphaValue (from:0.8f,
-	                                                    to:0f, 
-		                                                easetype:LeanTweenType.linear, 
-		                                                isUsingFrom:true,
-		                                                isActivatePanel:true);
+		sceneFadingPanelTransitionHandler.changeAlphaValue (time:0.8f,
+	                                                    toTransparenecy:0f, 
+		                                                leanType:LeanTweenType.linear, 
+		                                                onCompleteFunction:true,
+		                                                setActive:true);
 	}
 
 	public void rateUs ()
@@ -407,7 +409,7 @@ public class Menu : Persistent<Menu>
 		// This "false" branch credits a message but does not store the flag, so it repeats on
 		// later taps.
 		if(PlayerPrefs.GetString("FBLikeUs") == "false") {
-			Persistent<GenericPopUPHandler>.Instance.activateGenericMessage(title:"Congrats!",symbol:"100 coins credited");
+			Persistent<GenericPopUPHandler>.Instance.activateGenericMessage(tittle:"Congrats!",message:"100 coins credited");
 			PlayerData.fblike="true";
 		}
 		else if(PlayerPrefs.GetString("FBLikeUs")!="true"){
@@ -420,21 +422,22 @@ public class Menu : Persistent<Menu>
 
 	public void  activateBlackScreenForWindows()
 	{
-		// isUsingFrom is false, so the dimmer fades from its current alpha to 0.5 behind a popup.
-		BlackScreenTransitionHandler.changeAlphaValue(from:1f, 
-		                                              to:0.5f, 
-		                                              easetype:LeanTweenType.linear,
-		                                              isUsingFrom:false,
-		                                              isActivatePanel:true);
+		// The dimmer fades from its current alpha to 0.5 over one second behind a popup, with no
+		// completion callback.
+		BlackScreenTransitionHandler.changeAlphaValue(time:1f, 
+		                                              toTransparenecy:0.5f, 
+		                                              leanType:LeanTweenType.linear,
+		                                              onCompleteFunction:false,
+		                                              setActive:true);
 	}
 
 	public void  inactivateBlackScreenForWindows()
 	{
-		BlackScreenTransitionHandler.changeAlphaValue(from:1f, 
-		                                              to:0f, 
-		                                              easetype:LeanTweenType.linear, 
-		                                              isUsingFrom:true, 
-		                                              isActivatePanel:false);
+		BlackScreenTransitionHandler.changeAlphaValue(time:1f, 
+		                                              toTransparenecy:0f, 
+		                                              leanType:LeanTweenType.linear, 
+		                                              onCompleteFunction:true, 
+		                                              setActive:false);
 		
 	}
 

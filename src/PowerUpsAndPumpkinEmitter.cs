@@ -196,7 +196,7 @@ public class PowerUpsAndPumpkinEmitter : Persistent<PowerUpsAndPumpkinEmitter>
         float maxPumpkinSpawn = 5;
         for (int i = 0; i < maxPumpkinSpawn; i++)
         {
-            Invoke("createPumpkin", EmitTimesinArray[i]);
+            Persistent<FruitsPowerUps>.Instance.Invoke("createPumpkin", EmitTimesinArray[i]);
         }
     }
 }
