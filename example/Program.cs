@@ -13,6 +13,8 @@ public static class Program
         bool events = args.Length > 0 && args[0] == "events";
         if (events) EventsScene.Load();
         else GameScene.Load();
+        // The engine's first frame runs before a player can do anything: every Start has run.
+        Engine.Step(Player.FrameTime);
         Engine.Print(events ? "event demo: tap a Cube to recolour them all; hold J while tapping to make them jump. Type help." : "archery game: type help for the commands.");
         string line;
         while ((line = Console.ReadLine()) != null)
