@@ -1,0 +1,370 @@
+using System;
+using System.IO;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using System.Runtime.Loader;
+using System.Security.Cryptography;
+using System.Text;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+/// <summary>
+/// Puts PlayerData's and GameData's statics back to their starting values. The harness's
+/// TypeInitializer.Invoke does nothing on this runtime, so without this a test starts with what the
+/// last one left (a saved-as-not-new player, a best score...). The starting values are read from a
+/// fresh load of the game's assembly.
+/// </summary>
+static class FreshStatics
+{
+    static readonly Dictionary<FieldInfo, object> start = Read();
+
+    static Dictionary<FieldInfo, object> Read()
+    {
+        AssemblyLoadContext context = new AssemblyLoadContext("fresh", isCollectible: true);
+        Assembly fresh = context.LoadFromAssemblyPath(typeof(PlayerData).Assembly.Location);
+        Dictionary<FieldInfo, object> values = new Dictionary<FieldInfo, object>();
+        const BindingFlags all = BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic;
+        foreach (Type t in new[] { typeof(PlayerData), typeof(GameData) })
+            foreach (FieldInfo f in t.GetFields(all).Where(f => !f.IsLiteral && !f.IsInitOnly))
+                values[f] = fresh.GetType(t.FullName).GetField(f.Name, all).GetValue(null);
+        context.Unload();
+        return values;
+    }
+
+    public static void Reset()
+    {
+        foreach (KeyValuePair<FieldInfo, object> v in start) v.Key.SetValue(null, v.Value is Array a ? a.Clone() : v.Value);
+    }
+}
+
+/// <summary>The menu jobs M1 to M9, played with the example's commands from its start.</summary>
+public class MenuJobTests : GameTest
+{
+    public MenuJobTests() { FreshStatics.Reset(); }
+
+    /// <summary>A later run: the game's statics start afresh, the saved data stays.</summary>
+    void Rerun() { FreshStatics.Reset(); Restart(); }
+
+    void Seed(params string[] lines) { File.WriteAllText(prefsFile, string.Join("\n", lines) + "\n"); }
+
+    static string TextOf(string name) { return Named(name).GetComponentInChildren<Text>().text; }
+
+    static float Alpha(string name) { return Named(name).GetComponent<Image>().color.a; }
+
+    /// <summary>The tutorial frame on screen, by its sprite, or null.</summary>
+    static string FrameShown()
+    {
+        GameObject f = Engine.Objects.FirstOrDefault(o => o.name == "TutorialFrame" && o.activeInHierarchy && Player.OnScreen(o));
+        return f?.GetComponent<Image>().overrideSprite.name;
+    }
+
+    void MenuUp() { Start(); Wait(3.5f); Assert.True(Showing("Play")); }
+
+    [Fact]
+    public void M1_StartUp_LoadsData_FadesIn_ThenLogo_ThenButtons_NoBanner()
+    {
+        Seed("newuser\tint\t1", "bestscore\tint\t70", "coins\tint\t40");
+        Start();
+        Advertis ads = Find<Advertis>();
+        Assert.Equal(70, PlayerData._bestscore);
+        Assert.Equal(40, PlayerData._coins);
+        Assert.Contains("analytics: tracking started", output);
+        Assert.True(ads.interstitialLoaded);
+        Assert.True(PlayerData.Sounds_isOn);
+        Assert.True(Alpha("FadePanel") > 0.9f);
+        Assert.False(Showing("Logo"));
+
+        Wait(0.9f);
+        Assert.False(Showing("FadePanel"));
+        Assert.False(Showing("Logo"));
+        Wait(1f);
+        Assert.True(Showing("Logo"));
+        Assert.False(Showing("Play"));
+        Wait(1.6f);
+        foreach (string b in new[] { "Play", "Achievements", "Shop", "Settings", "Sound", "SoundOnIcon" }) Assert.True(Showing(b), b);
+        Assert.False(ads.bannerShown);
+        Assert.DoesNotContain("ad: banner shown", output);
+        NoErrors();
+    }
+
+    [Fact]
+    public void M2_Play_ReturningPlayer_ButtonsLeave_Fades_CanvasSwaps_RoundStarts()
+    {
+        Start(returning: true);
+        Wait(3.5f);
+        Do("tap Play");
+        Wait(0.9f);
+        Assert.True(Alpha("FadePanel") > 0.8f);
+        Assert.True(Named("MenuCanvas").activeSelf);
+        Assert.False(Showing("Play"));
+        Assert.False(Showing("Settings"));
+        Wait(0.4f);
+        Assert.False(Named("MenuCanvas").activeSelf);
+        Assert.True(Named("GameCanvas").activeSelf);
+        Assert.Null(FrameShown());
+        Wait(5f);
+        Assert.Equal("loop", State);
+        Assert.Equal(20, Find<BowController>().getArrowCount());
+        NoErrors();
+    }
+
+    [Fact]
+    public void M3_Play_NewPlayer_TutorialPagesThenRound_NextRunGoesStraightToPlay()
+    {
+        MenuUp();
+        Do("tap Play");
+        Wait(2f);
+        Assert.False(Showing("Play"));
+        Assert.Equal("tutorial1", FrameShown());
+
+        Do("tap RightBtn");
+        Wait(0.2f);
+        GameObject second = Engine.Objects.First(o => o.name == "TutorialFrame" && o.GetComponent<Image>().overrideSprite.name == "tutorial2");
+        Assert.True(second.transform.position.x > 100, "the next frame slides in from the right");
+        Wait(0.8f);
+        Assert.Equal("tutorial2", FrameShown());
+        Do("tap LeftBtn");
+        Wait(1f);
+        Assert.Equal("tutorial1", FrameShown());
+        Do("tap RightBtn");
+        Wait(1f);
+        Do("tap RightBtn");
+        Assert.True(Named("MenuCanvas").activeSelf);
+        Wait(1.3f);
+        Assert.Null(FrameShown());
+        Assert.True(Named("GameCanvas").activeSelf);
+        Wait(5f);
+        Assert.Equal("loop", State);
+        Assert.Equal(1, PlayerPrefs.GetInt("newuser"));
+        NoErrors();
+
+        Rerun();
+        Wait(3.5f);
+        Do("tap Play");
+        Wait(2f);
+        Assert.Null(FrameShown());
+        Assert.True(Named("GameCanvas").activeSelf);
+        Wait(4f);
+        Assert.Equal("loop", State);
+        NoErrors();
+    }
+
+    [Fact]
+    public void M4_Settings_VibrateFlipsLabel_AndTheChoiceShowsAfterRestart()
+    {
+        MenuUp();
+        Do("tap Settings");
+        Wait(1f);
+        Assert.True(Showing("SettingsPopup"));
+        Assert.True(Alpha("Dimmer") > 0.4f);
+        Assert.Equal("Vibrate On", TextOf("Vibrate"));
+        Do("tap Vibrate");
+        Assert.Equal("Vibrate Off", TextOf("Vibrate"));
+        Assert.False(PlayerData.Vibrate_isOn);
+        Do("tap Vibrate", "tap Vibrate");
+        Assert.Equal("Vibrate Off", TextOf("Vibrate"));
+        NoErrors();
+
+        Rerun();
+        Wait(3.5f);
+        Assert.False(PlayerData.Vibrate_isOn);
+        Do("tap Settings");
+        Wait(1f);
+        Assert.Equal("Vibrate Off", TextOf("Vibrate"));
+        Do("tap Vibrate");
+        Assert.Equal("Vibrate On", TextOf("Vibrate"));
+        Assert.True(PlayerData.Vibrate_isOn);
+        NoErrors();
+    }
+
+    [Fact]
+    public void M4_Settings_ResetOk_DropMail_Tutorial_Close()
+    {
+        Seed("newuser\tint\t1", "bestscore\tint\t900", "coins\tint\t300");
+        MenuUp();
+        Do("tap Settings");
+        Wait(1f);
+        Do("tap Reset");
+        Wait(0.5f);
+        Assert.True(Showing("GenericPanel"));
+        Assert.Equal("Reset", TextOf("Title"));
+        Assert.Contains("Reset now?", TextOf("Comment3"));
+        Assert.True(Showing("Ok"));
+        Do("tap Ok");
+        Wait(0.5f);
+        Assert.False(Showing("GenericPanel"));
+        Assert.Equal(0, PlayerData._bestscore);
+        Assert.Equal(0, PlayerPrefs.GetInt("bestscore"));
+        Assert.Equal(300, PlayerData._coins);
+        Assert.Equal(300, PlayerPrefs.GetInt("coins"));
+
+        Do("tap DropMail");
+        string subject = EtceteraAndroid.lastSubject;
+        Assert.StartsWith("FSA Reference ID: ", subject);
+        string id = Find<Native>().GetDeviceID();
+        Assert.DoesNotContain(id, subject);
+        Assert.Equal(id, Decrypt(subject.Substring("FSA Reference ID: ".Length), "SITE_KEY_PLACEHOLDER"));
+
+        Do("tap Tutorial");
+        Wait(1f);
+        Assert.Equal("tutorial1", FrameShown());
+        Do("tap RightBtn");
+        Wait(1f);
+        Do("tap RightBtn");
+        Wait(1.5f);
+        Assert.Null(FrameShown());
+        Assert.False(Showing("TutorialBackground"));
+        Assert.True(Named("MenuCanvas").activeSelf);
+        Assert.False(Named("GameCanvas").activeSelf);
+
+        Do("tap SettingsClose");
+        Wait(1f);
+        Assert.False(Showing("SettingsPopup"));
+        Do("tap Play");
+        Wait(2f);
+        Assert.Equal("tutorial1", FrameShown());
+        NoErrors();
+    }
+
+    static string Decrypt(string base64, string key)
+    {
+        byte[] all = Convert.FromBase64String(base64);
+        using (Aes aes = Aes.Create())
+        {
+            aes.Key = SHA256.HashData(Encoding.UTF8.GetBytes(key));
+            return Encoding.UTF8.GetString(aes.DecryptCbc(all.AsSpan(16).ToArray(), all.AsSpan(0, 16).ToArray()));
+        }
+    }
+
+    [Fact]
+    public void M5_FreeCoins_RateUs_Facebook_Close_MoreGames_FollowGPlus()
+    {
+        MenuUp();
+        Do("tap FreeCoins");
+        Wait(1f);
+        Assert.True(Showing("FreeCoinsPopup"));
+        Do("tap RateUs");
+        Assert.Contains(Engine.OpenedUrls, u => u.Contains("play.google.com/store/apps/details"));
+        Assert.Equal("true", PlayerPrefs.GetString("Rateus"));
+        Assert.Equal("true", PlayerData.rateus);
+        Do("tap LikeFacebook");
+        Wait(0.5f);
+        Assert.Contains(Engine.OpenedUrls, u => u.Contains("facebook.com"));
+        Assert.True(Showing("GenericPanel"));
+        Assert.Equal("Congrats!", TextOf("Title"));
+        Assert.Equal("false", PlayerPrefs.GetString("FBLikeUs"));
+        Do("tap GenericClose", "tap FreeCoinsClose");
+        Wait(1f);
+        Assert.False(Showing("GenericPanel"));
+        Assert.False(Showing("FreeCoinsPopup"));
+
+        Do("call Menu.MoreGames", "call Menu.FollowOnGPlus");
+        Assert.Contains(Engine.OpenedUrls, u => u.Contains("store/apps/dev"));
+        Assert.Contains(Engine.OpenedUrls, u => u.Contains("plus.google.com"));
+        Assert.Equal("true", PlayerPrefs.GetString("FollowGPlus"));
+        NoErrors();
+    }
+
+    [Fact]
+    public void M6_Sound_TurnsOffAndOn_NoSoundWhileOff()
+    {
+        MenuUp();
+        Do("tap Sound");
+        Assert.False(PlayerData.Sounds_isOn);
+        Assert.True(Showing("SoundOffIcon"));
+        Assert.False(Showing("SoundOnIcon"));
+        int played = Engine.SoundsPlayed.Count;
+        Do("tap Shop", "tap Settings", "tap SettingsClose", "tap Achievements");
+        Assert.Equal(played, Engine.SoundsPlayed.Count);
+        Do("tap Sound");
+        Assert.True(PlayerData.Sounds_isOn);
+        Assert.True(Showing("SoundOnIcon"));
+        Assert.False(Showing("SoundOffIcon"));
+        Do("tap Shop");
+        Assert.Equal("button", Engine.SoundsPlayed.Last());
+        NoErrors();
+    }
+
+    [Fact]
+    public void M7_Exit_BackShowsConfirm_NoCloses_YesQuits()
+    {
+        MenuUp();
+        Do("back");
+        Assert.True(Showing("ExitConfirm"));
+        Do("tap No");
+        Assert.False(Showing("ExitConfirm"));
+        Assert.False(Engine.QuitRequested);
+        Do("back");
+        Assert.True(Showing("ExitConfirm"));
+        Do("tap Yes");
+        Assert.True(Engine.QuitRequested);
+        NoErrors();
+    }
+
+    [Fact]
+    public void M8_WorldShop_OwnedAndLocked_SelectOwned_NotEnoughCoins_ChangeBg()
+    {
+        Seed("newuser\tint\t1", "coins\tint\t5000");
+        MenuUp();
+        Do("tap WorldTab");
+        Wait(0.5f);
+        Assert.True(Showing("World1Select"));
+        Assert.Equal("10000", TextOf("World2Cost"));
+        Assert.True(Showing("World2Cost"));
+        Assert.True(Showing("World2Lock"));
+        Assert.False(Showing("World2Select"));
+
+        Do("tap World1");
+        Assert.Equal(0, PlayerData.selectedBg);
+        Assert.Equal("SELECTED", TextOf("World1Select"));
+        Assert.True(Showing("World1Tick"));
+        Assert.Equal(5000, PlayerData._coins);
+
+        Do("tap World2");
+        Wait(0.5f);
+        Assert.True(Showing("GenericPanel"));
+        Assert.Equal("You dont have enough coins", TextOf("Comment1"));
+        Assert.Equal(5000, PlayerData._coins);
+        Assert.Equal(10000, PlayerData.map_array[1]);
+        Assert.Equal(0, PlayerData.selectedBg);
+
+        Do("call WorldMap.changeBg");
+        Assert.Equal("world1", Named("Background").GetComponent<Image>().overrideSprite.name);
+        NoErrors();
+    }
+
+    [Fact]
+    public void M8_WorldShop_BuyLockedWorld_WithEnoughCoins()
+    {
+        Seed("newuser\tint\t1", "coins\tint\t25000");
+        MenuUp();
+        Do("tap WorldTab");
+        Wait(0.5f);
+        Do("tap World4");
+        Assert.Equal(15000, PlayerData._coins);
+        Assert.Equal(0, PlayerData.map_array[3]);
+        Assert.Equal(3, PlayerData.selectedBg);
+        Assert.Equal("SELECTED", TextOf("World4Select"));
+        Assert.True(Showing("World4Tick"));
+        Assert.False(Showing("World4Lock"));
+        Do("call WorldMap.changeBg");
+        Assert.Equal("world4", Named("Background").GetComponent<Image>().overrideSprite.name);
+        NoErrors();
+    }
+
+    [Fact]
+    public void M9_Achievements_Shop_Leaderboard_ClickSoundAndHit()
+    {
+        MenuUp();
+        int played = Engine.SoundsPlayed.Count;
+        Do("tap Achievements");
+        Assert.Equal(played + 1, Engine.SoundsPlayed.Count);
+        Assert.Contains(GoogleAnalytics.Client.Hits, h => h.category == "Home Screen" && h.action == "Achievements");
+        Do("tap Shop", "tap Leaderboard");
+        Assert.Equal(played + 3, Engine.SoundsPlayed.Count);
+        Assert.All(Engine.SoundsPlayed.Skip(played), s => Assert.Equal("button", s));
+        NoErrors();
+    }
+}
