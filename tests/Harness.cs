@@ -1,12 +1,39 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Reflection;
+using System.Runtime.Loader;
 using System.Linq;
 using UnityEngine;
 using Xunit;
 
 // The game keeps its state in statics and singletons, shared by the whole process: one test at a time.
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>The starting values of PlayerData's and GameData's statics, read from a fresh load of
+/// the game's assembly, so that a test can start from them as a new run does.</summary>
+static class FreshStatics
+{
+    static readonly Dictionary<FieldInfo, object> start = Read();
+
+    static Dictionary<FieldInfo, object> Read()
+    {
+        AssemblyLoadContext context = new AssemblyLoadContext("fresh", isCollectible: true);
+        Assembly fresh = context.LoadFromAssemblyPath(typeof(PlayerData).Assembly.Location);
+        Dictionary<FieldInfo, object> values = new Dictionary<FieldInfo, object>();
+        const BindingFlags all = BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic;
+        foreach (Type t in new[] { typeof(PlayerData), typeof(GameData) })
+            foreach (FieldInfo f in t.GetFields(all).Where(f => !f.IsLiteral && !f.IsInitOnly))
+                values[f] = fresh.GetType(t.FullName).GetField(f.Name, all).GetValue(null);
+        context.Unload();
+        return values;
+    }
+
+    public static void Reset()
+    {
+        foreach (KeyValuePair<FieldInfo, object> v in start) v.Key.SetValue(null, v.Value is Array a ? a.Clone() : v.Value);
+    }
+}
 
 /// <summary>
 /// Each test starts the game as a new run of the example would: its own PlayerPrefs file, the
@@ -22,8 +49,7 @@ public abstract class GameTest : IDisposable
     {
         Environment.SetEnvironmentVariable("PLAYERPREFS_FILE", prefsFile);
         Engine.Output = output.Add;
-        typeof(PlayerData).TypeInitializer.Invoke(null, null);
-        typeof(GameData).TypeInitializer.Invoke(null, null);
+        FreshStatics.Reset();
         GoogleAnalytics.Client.Hits.Clear();
         EtceteraAndroid.lastSubject = null;
     }
@@ -45,8 +71,7 @@ public abstract class GameTest : IDisposable
     /// <summary>A later run of the example with the same saved data.</summary>
     protected void Restart()
     {
-        typeof(PlayerData).TypeInitializer.Invoke(null, null);
-        typeof(GameData).TypeInitializer.Invoke(null, null);
+        FreshStatics.Reset();
         GameScene.Load();
         Engine.Step(Player.FrameTime);
     }

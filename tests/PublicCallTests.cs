@@ -9,8 +9,6 @@ using Xunit;
 /// <summary>The public calls and helpers P1 to P5: run as another script would call them.</summary>
 public class PublicCallTests : GameTest
 {
-    public PublicCallTests() { FreshStatics.Reset(); }
-
     static string Short(string name) { return name.Substring(name.LastIndexOf('/') + 1); }
 
     /// <summary>Runs frame by frame and records each fruit as it comes into play: (time, name).</summary>

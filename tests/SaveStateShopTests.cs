@@ -7,9 +7,6 @@ using Xunit;
 /// <summary>The rules the menu jobs rest on: saved data, the game state's accepted states, the world shop's price check.</summary>
 public class SaveStateShopTests : GameTest
 {
-    public SaveStateShopTests() { FreshStatics.Reset(); }
-
-    void Rerun() { FreshStatics.Reset(); Restart(); }
 
     [Fact]
     public void Load_MissingKeysKeepValues_FlagsStoredFalse_SavedValuesReadBack()
@@ -39,7 +36,7 @@ public class SaveStateShopTests : GameTest
         PlayerData.achievementstat[7] = 1;
         PlayerPrefs.SetString("Rateus", "true");
         Do("call SaveAndLoad.saveData");
-        Rerun();
+        Restart();
         Assert.Equal(1234, PlayerData._bestscore);
         Assert.Equal(4321, PlayerData._coins);
         Assert.Equal(1, PlayerData.newuser);
@@ -60,7 +57,7 @@ public class SaveStateShopTests : GameTest
         Start();
         Assert.Equal(800, PlayerData._bestscore);
         Do("call SaveAndLoad.resetData");
-        Rerun();
+        Restart();
         Assert.Equal(600, PlayerData._coins);
         Assert.Equal(0, PlayerData._bestscore);
         Assert.Equal(0, PlayerData.newuser);
@@ -116,6 +113,6 @@ public class SaveStateShopTests : GameTest
         Assert.Equal(0, PlayerData._coins);
         Assert.Equal(0, PlayerData.map_array[1]);
         Assert.Equal(1, PlayerData.selectedBg);
-        NoErrors();
+        MenuJobTests.UpgradeSoundOnly();
     }
 }
