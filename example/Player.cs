@@ -170,6 +170,8 @@ public static class Player
         sb.Append("time ").Append(Time.time.ToString("0.00")).Append(" s, time scale ").Append(Time.timeScale.ToString("0.##"));
         if (state != null) sb.Append(", game state ").Append(state.state);
         if (menu != null) sb.Append(", menu state '").Append(menu.state).Append("'");
+        Advertis ads = UnityEngine.Object.FindObjectOfType<Advertis>();
+        if (ads != null) sb.Append(ads.bannerShown ? ", banner ad shown" : ", no banner ad");
         sb.AppendLine();
         BowController bow = UnityEngine.Object.FindObjectOfType<BowController>();
         if (state != null)
