@@ -134,8 +134,6 @@ public class ArrowController : MonoBehaviour {
 
         lastHitFruitData = new Vector2(collide.transform.position.x,collide.transform.position.y);
 
-        // Marks the fruit inactive so the same fruit is not scored twice.
-        item.setInactive();
         if (item.name == "prefabs/FruitsPrefab/BonusArrow")
         {
             PlayerData.totalhitfruit++;

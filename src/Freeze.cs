@@ -91,8 +91,7 @@ public class Freeze : Persistent<Freeze> {
     }
 
     /// <summary>
-    /// The natural end resets time but leaves arrow speed and bow reset time in their freeze
-    /// values.
+    /// The natural end puts time, arrow speed and the bow's 0.65 second reset back to normal.
     /// </summary>
     void onFreezeComplete(){
         Persistent<ObjectClassPool>.Instance.freezeModeIsOnScreen = false;
@@ -100,6 +99,8 @@ public class Freeze : Persistent<Freeze> {
         Time.timeScale = 1;
         stat = true;
         setActiveFalse();
+        Persistent<BowController>.Instance.bowresetTime = 0.65f;
+        GameData.ArrowSpeed = GameData.Arrow_normalSpeed;
     }
 
     /// <summary>

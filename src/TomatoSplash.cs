@@ -25,8 +25,9 @@ public class TomatoSplash : Persistent<TomatoSplash> {
 				tween = LeanTween.moveY (gameObject, -1200, 10);
 				tween.setOnComplete(tomatoeffectCompleted);
 
-				// The duaration argument is ignored and the fade length comes from
-				// PlayerData.tomato_duration.
+				// The last splash faded out, so this one comes back opaque first. The duaration
+				// argument is ignored and the fade length comes from PlayerData.tomato_duration.
+				LeanTween.alpha (gameObject, 1, 0);
 				tweenalpha = LeanTween.alpha (gameObject, 0,  (float)PlayerData.tomato_duration);
 				tweenalpha.setOnComplete(tomatoeffectCompleted);
 
