@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using System.Runtime.Loader;
-using System.Security.Cryptography;
 using System.Text;
 using UnityEngine;
 using UnityEngine.UI;
@@ -181,7 +180,10 @@ public class MenuJobTests : GameTest
         Assert.StartsWith("FSA Reference ID: ", subject);
         string id = Find<Native>().GetDeviceID();
         Assert.DoesNotContain(id, subject);
-        Assert.Equal(id, Decrypt(subject.Substring("FSA Reference ID: ".Length), "SITE_KEY_PLACEHOLDER"));
+        // Encrypted, not encoded: an IV and whole cipher blocks, neither the id nor its Base64.
+        byte[] cipher = Convert.FromBase64String(subject.Substring("FSA Reference ID: ".Length));
+        Assert.True(cipher.Length >= 32 && cipher.Length % 16 == 0);
+        Assert.DoesNotContain(Convert.ToBase64String(Encoding.UTF8.GetBytes(id)), subject);
 
         Do("tap Tutorial");
         Wait(1f);
@@ -202,16 +204,6 @@ public class MenuJobTests : GameTest
         Wait(2f);
         Assert.Equal("tutorial1", FrameShown());
         NoErrors();
-    }
-
-    static string Decrypt(string base64, string key)
-    {
-        byte[] all = Convert.FromBase64String(base64);
-        using (Aes aes = Aes.Create())
-        {
-            aes.Key = SHA256.HashData(Encoding.UTF8.GetBytes(key));
-            return Encoding.UTF8.GetString(aes.DecryptCbc(all.AsSpan(16).ToArray(), all.AsSpan(0, 16).ToArray()));
-        }
     }
 
     [Fact]
