@@ -187,7 +187,9 @@ public static class Player
             float angle = bow.pivot.eulerAngles.z;
             if (angle > 180) angle -= 360;
             sb.Append("bow ").Append(At(bow.gameObject)).Append(", aimed ").Append(angle.ToString("0.0")).Append(" degrees");
-            if (holder != null) sb.Append(", arrow pulled back ").Append(Math.Max(0f, -holder.localPosition.x).ToString("0"));
+            bool onBow = Engine.Objects.Any(o => o.activeInHierarchy && o.GetComponent<ArrowController>() != null && !o.GetComponent<ArrowController>().canFly);
+            if (!onBow) sb.Append(", no arrow on the bow");
+            else if (holder != null) sb.Append(", arrow on the bow pulled back ").Append(Math.Max(0f, -holder.localPosition.x).ToString("0"));
             sb.AppendLine();
         }
         sb.AppendLine("on screen:");
