@@ -162,7 +162,7 @@ namespace UnityEngine
             }
         }
 
-        public static void Save()
+        internal static void Save()
         {
             StringBuilder sb = new StringBuilder();
             foreach (KeyValuePair<string, object> kv in values)
