@@ -127,13 +127,15 @@ public static class Player
         object instance = null;
         if (!method.IsStatic)
         {
-            instance = Engine.Objects.Where(o => o.activeInHierarchy).SelectMany(o => o.GetComponents<Component>()).FirstOrDefault(c => type.IsInstanceOfType(c));
-            if (instance == null) throw new FormatException("no active " + target[0] + " in the scene");
+            // As another script reaches it: the active one, else one that hid itself (a popup does).
+            Component[] all = Engine.Objects.OrderBy(o => o.activeInHierarchy ? 0 : 1).SelectMany(o => o.GetComponents<Component>()).ToArray();
+            instance = all.FirstOrDefault(c => type.IsInstanceOfType(c));
+            if (instance == null) throw new FormatException("no " + target[0] + " in the scene");
         }
         ParameterInfo[] parameters = method.GetParameters();
         object[] values = new object[args.Length];
         for (int i = 0; i < args.Length; i++)
-            values[i] = Convert.ChangeType(args[i], parameters[i].ParameterType, CultureInfo.InvariantCulture);
+            values[i] = Argument(args[i], parameters[i].ParameterType);
         object result;
         try
         {
@@ -145,6 +147,24 @@ public static class Player
             return;
         }
         Engine.Print(target[0] + "." + target[1] + (method.ReturnType == typeof(void) ? " done" : " returned " + Describe(result)));
+    }
+
+    /// <summary>A typed argument: a number, a word, true or false, or a Vector2 written x,y.</summary>
+    static object Argument(string text, Type type)
+    {
+        try
+        {
+            if (type == typeof(Vector2))
+            {
+                string[] xy = text.Split(',');
+                return new Vector2(float.Parse(xy[0], CultureInfo.InvariantCulture), float.Parse(xy[1], CultureInfo.InvariantCulture));
+            }
+            return Convert.ChangeType(text, type, CultureInfo.InvariantCulture);
+        }
+        catch (Exception e) when (e is InvalidCastException || e is FormatException || e is IndexOutOfRangeException)
+        {
+            throw new FormatException("'" + text + "' is not a " + type.Name);
+        }
     }
 
     static string Describe(object value)
