@@ -58,12 +58,6 @@ public static class Build
         f.SetValue(target, value);
     }
 
-    public static T Get<T>(object target, string field)
-    {
-        FieldInfo f = target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-        return (T)f.GetValue(target);
-    }
-
     /// <summary>A particle system child with its renderer, as the effect classes look them up.</summary>
     public static GameObject Particles(string name, Transform parent)
     {

@@ -173,8 +173,14 @@ public static class GameScene
         map.lockButtonSprite = new Sprite("locked");
         map.selectButtonSprite = new Sprite("selected");
         map.background = new List<Sprite>();
-        foreach (string list in new[] { "buttons", "cost_text", "getitnow_text", "select_text", "select_Img", "getitnow_Btns", "backGround_btns", "coin_img" })
-            Set(map, list, new List<GameObject>());
+        map.buttons = new List<GameObject>();
+        map.cost_text = new List<GameObject>();
+        map.getitnow_text = new List<GameObject>();
+        map.select_text = new List<GameObject>();
+        map.select_Img = new List<GameObject>();
+        map.getitnow_Btns = new List<GameObject>();
+        map.backGround_btns = new List<GameObject>();
+        map.coin_img = new List<GameObject>();
         for (int i = 0; i < 4; i++)
         {
             string n = "World" + (i + 1);

@@ -251,7 +251,9 @@ public static class Player
         if (!go.activeInHierarchy) return;
         Vector3 scale = go.transform.lossyScale;
         if (scale.x == 0 || scale.y == 0) return;
-        if (go.GetComponent<Fruit>() != null || go.GetComponent<ParticleSystem>() != null || go.GetComponent<ArrowController>() != null) return;
+        // What is in flight is listed on its own.
+        if (go.GetComponent<Fruit>() != null || go.GetComponent<ParticleSystem>() != null || go.GetComponent<ArrowController>() != null
+            || go.GetComponent<MultipleHitClip>() != null) return;
         string line = depth == 1 && go.transform is RectTransform ? go.name + ":" : Item(go);
         if (line != null && OnScreen(go))
         {

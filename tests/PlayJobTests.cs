@@ -293,6 +293,13 @@ public class PlayJobTests : PlayTest
         NoErrors();
     }
 
+    /// <summary>A flat full-pull shot; the speed of the arrow it sends.</summary>
+    float FlatShotSpeed()
+    {
+        Shoot(0);
+        return Assert.Single(ArrowsIn(true)).rigidbdy.velocity.magnitude;
+    }
+
     [Fact]
     public void G4_FreezeDimsSlowsTimeAndSpeedsArrowsUntilItEnds()
     {
@@ -305,9 +312,7 @@ public class PlayJobTests : PlayTest
         Assert.NotNull(PlayingEffect("freezesplash 1"));
 
         // A shot while frozen flies faster and the next arrow comes sooner.
-        Shoot(0);
-        float frozenSpeed = Assert.Single(ArrowsIn(true)).rigidbdy.velocity.magnitude;
-        Assert.Equal((150 + GameScene.FullPull) * GameData.Arrow_FreezeModeSpeed, frozenSpeed, 0);
+        Assert.Equal((150 + GameScene.FullPull) * GameData.Arrow_FreezeModeSpeed, FlatShotSpeed(), 0);
         Wait(0.3f);
         Assert.NotEmpty(ArrowsIn(false));
         Wait(0.6f);
@@ -316,9 +321,7 @@ public class PlayJobTests : PlayTest
         Wait((PlayerData.freeze_duration + 1) / 0.6f);
         Assert.Equal(1f, Time.timeScale);
         Assert.True(Alpha("FreezeDim") < 0.01f, "the dimming is gone");
-        Shoot(0);
-        float speed = Assert.Single(ArrowsIn(true)).rigidbdy.velocity.magnitude;
-        Assert.Equal((150 + GameScene.FullPull) * GameData.Arrow_normalSpeed, speed, 0);
+        Assert.Equal((150 + GameScene.FullPull) * GameData.Arrow_normalSpeed, FlatShotSpeed(), 0);
         Wait(0.5f);
         Assert.Empty(ArrowsIn(false));
         Wait(0.2f);

@@ -5,13 +5,10 @@ using UnityEngine;
 
 public static class GoogleAnalytics
 {
-    public static bool IsTracking { get; private set; }
-
     public static AnalyticsClient Client { get; } = new AnalyticsClient();
 
     public static void StartTracking()
     {
-        IsTracking = true;
         Engine.Print("analytics: tracking started");
     }
 }

@@ -234,10 +234,6 @@ namespace UnityEngine
             set { SetParent(value); }
         }
 
-        public int childCount { get { return children.Count; } }
-
-        public Transform GetChild(int index) { return children[index]; }
-
         public IEnumerator GetEnumerator() { return children.ToArray().GetEnumerator(); }
 
         /// <summary>A direct child by name.</summary>
@@ -304,12 +300,6 @@ namespace UnityEngine
         public void Rotate(float xAngle, float yAngle, float zAngle)
         {
             localRot = localRot * Quaternion.Euler(xAngle, yAngle, zAngle);
-        }
-
-        /// <summary>A point in this transform's space, in world space.</summary>
-        internal Vector3 TransformPoint(Vector3 local)
-        {
-            return position + rotation * Vector3.Scale(lossyScale, local);
         }
     }
 

@@ -43,7 +43,7 @@ namespace UnityEngine
 
         public static int VibrateCount { get; internal set; }
 
-        public static int FrameCount { get; private set; }
+        static int frameCount;
 
         /// <summary>Set by Application.Quit: the host's loop ends.</summary>
         public static bool QuitRequested { get; internal set; }
@@ -70,7 +70,7 @@ namespace UnityEngine
             SoundsPlayed.Clear();
             OpenedUrls.Clear();
             VibrateCount = 0;
-            FrameCount = 0;
+            frameCount = 0;
             QuitRequested = false;
             time = 0;
             fixedAccumulator = 0;
@@ -118,7 +118,7 @@ namespace UnityEngine
 
         public static void Step(float frameTime = 1f / 60f)
         {
-            FrameCount++;
+            frameCount++;
             float scaled = frameTime * Time.timeScale;
             Time.deltaTimeValue = scaled;
             time += scaled;
@@ -233,18 +233,17 @@ namespace UnityEngine
         }
 
         /// <summary>Calls the named message if the script has it; a thrown exception is printed.</summary>
-        internal static object Send(Behaviour b, string name)
+        internal static void Send(Behaviour b, string name)
         {
             MethodInfo m = Find(b.GetType(), name);
-            if (m == null) return null;
+            if (m == null) return;
             try
             {
-                return m.Invoke(b, null);
+                m.Invoke(b, null);
             }
             catch (TargetInvocationException e)
             {
                 Fail(e.InnerException);
-                return null;
             }
         }
 
@@ -323,7 +322,7 @@ namespace UnityEngine
                 Fail(e);
                 return;
             }
-            c.resumeFrame = FrameCount + 1;
+            c.resumeFrame = frameCount + 1;
             c.resumeAt = c.routine.Current is WaitForSeconds w ? time + w.seconds - 1e-6 : 0;
         }
 
@@ -336,7 +335,7 @@ namespace UnityEngine
         static void RunCoroutines()
         {
             foreach (Coroutine c in coroutines.ToArray())
-                if (!c.done && FrameCount >= c.resumeFrame && time >= c.resumeAt) Advance(c);
+                if (!c.done && frameCount >= c.resumeFrame && time >= c.resumeAt) Advance(c);
             coroutines.RemoveAll(c => c.done);
         }
 

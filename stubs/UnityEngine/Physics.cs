@@ -52,9 +52,7 @@ namespace UnityEngine
 
     public class Collider2D : Behaviour
     {
-        public Vector2 offset;
-
-        internal Vector2 Centre { get { return transform.TransformPoint(offset); } }
+        internal Vector2 Centre { get { return transform.position; } }
 
         /// <summary>Distance along the ray to this collider, 0 when the origin is inside, else null.</summary>
         internal virtual float? Cast(Vector2 origin, Vector2 direction, float distance) { return null; }
@@ -142,8 +140,6 @@ namespace UnityEngine
     {
         /// <summary>Null when the ray hit nothing.</summary>
         public Collider2D collider;
-        public Vector2 point;
-        public float distance;
     }
 
     public static class Physics2D
@@ -171,8 +167,6 @@ namespace UnityEngine
                 {
                     best = t.Value;
                     hit.collider = c;
-                    hit.distance = t.Value;
-                    hit.point = origin + dir * t.Value;
                 }
             }
             return hit;
