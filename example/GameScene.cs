@@ -39,7 +39,7 @@ public static class GameScene
         Node("GameState", null, 0, 0, typeof(GameState));
         GameObjects gameObjects = Node("GameObjects", null, 0, 0).AddComponent<GameObjects>();
         GameObject audio = Node("AudioHandler", null, 0, 0);
-        foreach (string clip in new[] { "button", "arrow", "splash" })
+        foreach (string clip in new[] { "button", "arrow", "splash", "upgrade" })
             audio.AddComponent<AudioSource>().clip = new AudioClip(clip);
         audio.AddComponent<AudioHandler>();
         Node("FruitEmitter", null, 0, 0, typeof(FruitEmitter));
@@ -105,6 +105,7 @@ public static class GameScene
         settingsHandler.tutorial = Button("Tutorial", settings.transform, 0, 897 - 60, "Tutorial");
         settingsHandler.dropmailBtn = Button("DropMail", settings.transform, 0, 897 - 140, "Drop mail");
         settingsHandler.close_btn = Button("SettingsClose", settings.transform, 250, 897 + 200, "X");
+        settingsHandler.close_btn.GetComponent<Button>().onClick.AddListener(menu.inactivateBlackScreenForWindows);
 
         GameObject freeCoins = Image("FreeCoinsPopup", p, 0, 0, 1f, typeof(TransitionHandler));
         FreecoinsPopUpHandler freeCoinsHandler = freeCoins.AddComponent<FreecoinsPopUpHandler>();

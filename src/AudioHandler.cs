@@ -18,11 +18,12 @@ public class AudioHandler : Persistent<AudioHandler> {
 
     void Start()
     {
-        // The AudioSource components on this object are taken by order: button, arrow, then
-        // splash.
+        // The AudioSource components on this object are taken by order: button, arrow, splash,
+        // then upgrade.
         BtnPress = gameObject.GetComponents<AudioSource>()[0];
         arrow = gameObject.GetComponents<AudioSource>()[1];
         fruitssplash = gameObject.GetComponents<AudioSource>()[2];
+        upgrade_sound = gameObject.GetComponents<AudioSource>()[3];
     }
 
     public void playFruitsSplash(){
@@ -33,8 +34,8 @@ public class AudioHandler : Persistent<AudioHandler> {
     }
 
     /// <summary>
-    /// The remaining sources are never assigned in Start, so they rely on other assignment before
-    /// being played.
+    /// The score, coins, high-score and game-over sources are never assigned in Start, so they
+    /// rely on other assignment before being played.
     /// </summary>
     public void playhighScore_sound()
     {

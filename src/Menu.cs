@@ -181,6 +181,7 @@ public class Menu : Persistent<Menu>
 
 		settingsBtnTransitionHandler.moveY (time:1.2f, positionY:285, leanType:LeanTweenType.easeInOutElastic, onCompleteFunction:false);
 
+		leaderBoardBtnTransitionHandler.moveY (time:1.2f, positionY:-270, leanType:LeanTweenType.easeInOutElastic, onCompleteFunction:false);
 
 		// This tween has no completion callback, so changeStateToIdle stays subscribed and runs
 		// when a later sound button tween with one completes (the unload on Play). Until then the
@@ -406,11 +407,11 @@ public class Menu : Persistent<Menu>
 	public void LikeOnFacebook(){
 		Application.OpenURL ("https://www.facebook.com/ExampleStudio");
 
-		// This "false" branch credits a message but does not store the flag, so it repeats on
-		// later taps.
 		if(PlayerPrefs.GetString("FBLikeUs") == "false") {
 			Persistent<GenericPopUPHandler>.Instance.activateGenericMessage(tittle:"Congrats!",message:"100 coins credited");
 			PlayerData.fblike="true";
+			PlayerPrefs.SetString("FBLikeUs","true");
+			PlayerData._coins+=100;
 		}
 		else if(PlayerPrefs.GetString("FBLikeUs")!="true"){
 			PlayerData.fblike="true";

@@ -69,12 +69,12 @@ internal static class PlayerData {
     internal static int[] achievementTempstat = new int[32];
 
     /// <summary>
-    /// Clears the session score, _coins and the fruit and hit counters. _bestscore, sound and
+    /// Clears the session score, the session coins and the fruit and hit counters. _bestscore, sound and
     /// vibrate settings, power-up stats, durations and the achievement arrays keep their values.
     /// </summary>
     internal static void resetPlayerdata(){
         _currentSessionScore = 0;
-        _coins = 0;
+        _currentSessionCoins = 0;
         Apple = 0;
         Banana = 0;
         Cocunut = 0;

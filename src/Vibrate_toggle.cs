@@ -6,7 +6,8 @@ public class Vibrate_toggle : MonoBehaviour {
 		// Use this for initialization
 		void Start () {
 	
-		
+			if (!PlayerData.Vibrate_isOn)
+				toggle_VibrateOfF();
 		
 	}
 		/// <summary>

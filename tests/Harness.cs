@@ -60,10 +60,10 @@ public abstract class GameTest : IDisposable
         File.Delete(prefsFile);
     }
 
-    /// <summary>Starts the example's game scene; a returning player was saved as not new.</summary>
+    /// <summary>Starts the example's game scene; a returning player was saved as not new, with coins.</summary>
     protected void Start(bool returning = false)
     {
-        if (returning) File.WriteAllText(prefsFile, "newuser\tint\t1\n");
+        if (returning) File.WriteAllText(prefsFile, "newuser\tint\t1\ncoins\tint\t15000\n");
         GameScene.Load();
         Engine.Step(Player.FrameTime);
     }

@@ -27,13 +27,6 @@ public class MenuJobTests : GameTest
         return f?.GetComponent<Image>().overrideSprite.name;
     }
 
-    /// <summary>AudioHandler never assigns its upgrade sound (its comment says so), so a purchase's
-    /// last call throws, after the purchase is done, as it would in the engine.</summary>
-    internal static void UpgradeSoundOnly()
-    {
-        Assert.All(Engine.Errors, e => Assert.Contains("playupgrade_sound", e.StackTrace));
-    }
-
     void MenuUp() { Start(); Wait(3.5f); Assert.True(Showing("Play")); }
 
     [Fact]
@@ -146,7 +139,7 @@ public class MenuJobTests : GameTest
         Assert.False(PlayerData.Vibrate_isOn);
         Do("tap Settings");
         Wait(1f);
-        // The label starts with the scene's text; the saved choice shows in what the first tap does.
+        Assert.Equal("Vibrate Off", TextOf("Vibrate"));
         Do("tap Vibrate");
         Assert.Contains(GoogleAnalytics.Client.Hits, h => h.label == "Vibrate on");
         Assert.Equal("Vibrate On", TextOf("Vibrate"));
@@ -198,8 +191,14 @@ public class MenuJobTests : GameTest
         Assert.False(Named("GameCanvas").activeSelf);
 
         Do("tap SettingsClose");
-        Wait(1f);
+        Wait(1.2f);
         Assert.False(Showing("SettingsPopup"));
+        Assert.False(Showing("Dimmer"));
+        Do("tap Settings");
+        Wait(1f);
+        Assert.True(Alpha("Dimmer") > 0.4f);
+        Do("tap SettingsClose");
+        Wait(1.2f);
         Do("tap Play");
         Wait(2f);
         Assert.Equal("tutorial1", FrameShown());
@@ -222,8 +221,16 @@ public class MenuJobTests : GameTest
         Assert.Contains(Engine.OpenedUrls, u => u.Contains("facebook.com"));
         Assert.True(Showing("GenericPanel"));
         Assert.Equal("Congrats!", TextOf("Title"));
-        Assert.Equal("false", PlayerPrefs.GetString("FBLikeUs"));
-        Do("tap GenericClose", "tap FreeCoinsClose");
+        Assert.Equal("true", PlayerPrefs.GetString("FBLikeUs"));
+        Assert.Equal(100, PlayerData._coins);
+        Do("tap GenericClose");
+        Wait(0.5f);
+        Do("tap LikeFacebook");
+        Wait(0.5f);
+        Assert.Equal(2, Engine.OpenedUrls.Count(u => u.Contains("facebook.com")));
+        Assert.False(Showing("GenericPanel"));
+        Assert.Equal(100, PlayerData._coins);
+        Do("tap FreeCoinsClose");
         Wait(1f);
         Assert.False(Showing("GenericPanel"));
         Assert.False(Showing("FreeCoinsPopup"));
@@ -319,7 +326,8 @@ public class MenuJobTests : GameTest
         Assert.False(Showing("World4Lock"));
         Do("call WorldMap.changeBg");
         Assert.Equal("world4", Named("Background").GetComponent<Image>().overrideSprite.name);
-        UpgradeSoundOnly();
+        Assert.Equal("upgrade", Engine.SoundsPlayed.Last());
+        NoErrors();
     }
 
     [Fact]

@@ -387,6 +387,7 @@ public class PlayJobTests : PlayTest
         Assert.Equal(score.ToString(), Text("CurrentScore"));
         Assert.Equal(score.ToString(), Text("BestScore"));
         Assert.True(Showing("Replay") && Showing("Home"));
+        Assert.Equal(15000, PlayerPrefs.GetInt("coins"));
         NoErrors();
 
         // A later run: the best score is the saved one, also on the next game-over popup.
@@ -433,6 +434,12 @@ public class PlayJobTests : PlayTest
         Assert.False(Named("GameCanvas").activeInHierarchy);
         Wait(3f);
         Assert.True(Showing("Logo") && Showing("Play"), "the menu animated in");
+        Assert.True(Showing("Leaderboard"));
+        int played = Engine.SoundsPlayed.Count;
+        Do("tap Leaderboard");
+        Assert.Equal("button", Engine.SoundsPlayed.Last());
+        Assert.True(Engine.SoundsPlayed.Count > played);
+        Assert.Equal(15000, PlayerData._coins);
         Do("tap Play");
         Wait(5.5f);
         Assert.Equal("loop", State);

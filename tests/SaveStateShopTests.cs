@@ -113,6 +113,7 @@ public class SaveStateShopTests : GameTest
         Assert.Equal(0, PlayerData._coins);
         Assert.Equal(0, PlayerData.map_array[1]);
         Assert.Equal(1, PlayerData.selectedBg);
-        MenuJobTests.UpgradeSoundOnly();
+        Assert.Equal("upgrade", Engine.SoundsPlayed.Last());
+        NoErrors();
     }
 }
