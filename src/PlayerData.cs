@@ -69,8 +69,9 @@ internal static class PlayerData {
     internal static int[] achievementTempstat = new int[32];
 
     /// <summary>
-    /// Clears the session score, the session coins and the fruit and hit counters. _bestscore, sound and
-    /// vibrate settings, power-up stats, durations and the achievement arrays keep their values.
+    /// Clears the session score, the session coins and the fruit and hit counters. _bestscore,
+    /// sound and vibrate settings, power-up stats, durations and the achievement arrays keep their
+    /// values.
     /// </summary>
     internal static void resetPlayerdata(){
         _currentSessionScore = 0;
