@@ -6,8 +6,19 @@ using UnityEngine;
 /// </summary>
 public class SaveAndLoad : Persistent<SaveAndLoad>
 {
+    bool loaded;
+
+    /// <summary>
+    /// Reads the saved data on the first call of a run only: GameLoop calls it again at the first
+    /// Play, and a second read would undo what the player changed on the menu.
+    /// </summary>
     public void loadData()
     {
+        if (loaded)
+        {
+            return;
+        }
+        loaded = true;
         PlayerData._bestscore = PlayerPrefs.GetInt("bestscore", PlayerData._bestscore);
         PlayerData._coins = PlayerPrefs.GetInt("coins", PlayerData._coins);
         PlayerData.newuser = PlayerPrefs.GetInt("newuser", PlayerData.newuser);

@@ -116,4 +116,23 @@ public class SaveStateShopTests : GameTest
         Assert.Equal("upgrade", Engine.SoundsPlayed.Last());
         NoErrors();
     }
+
+    [Fact]
+    public void FirstPlay_KeepsTheWorldBoughtAndTheSoundTurnedOffOnTheMenu()
+    {
+        File.WriteAllText(prefsFile, "newuser\tint\t1\ncoins\tint\t15000\nsoundIsOn\tint\t1\n");
+        Start();
+        Wait(3.5f);
+        Do("tap WorldTab", "tap World2", "tap Sound", "tap Play");
+        Wait(5.5f);
+        Assert.Equal("loop", State);
+        Shoot(20);
+        Wait(1f);
+        Assert.Equal(19, Find<BowController>().getArrowCount());
+        Assert.DoesNotContain("arrow", Engine.SoundsPlayed);
+        Assert.Equal(5000, PlayerData._coins);
+        Assert.Equal(1, PlayerData.selectedBg);
+        Assert.Equal(0, PlayerData.map_array[1]);
+        NoErrors();
+    }
 }
