@@ -89,10 +89,13 @@ public class ArrowController : MonoBehaviour {
                 Persistent<BowController>.Instance.incrementArrow(1);
                 Persistent<ObjectClassPool>.Instance.createMUltipleHitFruit(lastHitFruitData, totalFruitHit);
 
-                // Both the 2X and 3X counters rise for any multi-hit of two or more, not just
-                // exactly 2 or 3.
+                // The 2X counter rises for any multi-hit of two or more; 3X, 4X and 5X count exact
+                // hits.
                 PlayerData.fruitCombo2X++;
-                PlayerData.fruitCombo3X++;
+                if (totalFruitHit == 3)
+                {
+                    PlayerData.fruitCombo3X++;
+                }
                 if (totalFruitHit == 4)
                 {
                     PlayerData.fruitCombo4X++;

@@ -47,9 +47,9 @@ public class ArrowHitController : MonoBehaviour {
                 if (value.setActive)
                 {
 
-                    value.setInactive();
                     if (arrowController.state)
                     {
+                        value.setInactive();
                         Persistent<AudioHandler>.Instance.playFruitsSplash();
                         arrowController.registerFruitHit(value, ray.collider);
                     }

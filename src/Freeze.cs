@@ -71,9 +71,11 @@ public class Freeze : Persistent<Freeze> {
     }
 
     /// <summary>
-    /// Ends freeze at once and restores the normal arrow speed and a 0.25 second bow reset.
+    /// Ends freeze at once, drops its pending tweens, and restores the normal arrow speed and a 0.25
+    /// second bow reset.
     /// </summary>
     public void forceTurnOff(){
+        LeanTween.cancel(gameObject);
         blackScreenTransitionhandler.changeAlphaValue(0.5f, 0, LeanTweenType.linear, false, false);
 
         tweenScale1 = LeanTween.alpha(rectTransform, 0, 0.1f);

@@ -36,6 +36,7 @@ public class GameLoop : MainGUI
 
         base.start();
         Persistent<Advertis>.Instance.ShowBanner();
+        Persistent<PausePopupHandler>.Instance.clearGameScreenFun_GameLoop -= quitGamePlay;
         Persistent<PausePopupHandler>.Instance.clearGameScreenFun_GameLoop += quitGamePlay;
         }
     private void key()

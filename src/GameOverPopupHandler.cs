@@ -108,6 +108,7 @@ public class GameOverPopupHandler : Persistent<GameOverPopupHandler> {
 		Persistent<AudioHandler>.Instance.PlaybtnPressSound ();
 		inActivateGameoverPopup ();
 		// The menu loads only after the screen fade completes, and loadMenu removes itself there.
+		Persistent<ScreenFadehandler>.Instance.transitionhandler.calBackFunNoParameter-=loadMenu;
 		Persistent<ScreenFadehandler>.Instance.transitionhandler.calBackFunNoParameter+=loadMenu;
 		Persistent<ScreenFadehandler>.Instance.transitionhandler.changeAlphaValue(0.5f, 1, LeanTweenType.linear, true, true);
 		HomeBtn.GetComponent<Button>().interactable = false;

@@ -38,7 +38,7 @@ public class Persistent<T>: MonoBehaviour where T: Component
         {
             instance = this as T;
         }
-        else
+        else if (instance != this)
         {
             // A later copy, e.g. from reloading a scene, destroys itself so the first instance
             // stays the only one.

@@ -89,9 +89,12 @@ internal static class PlayerData {
         fruitCombo2X = 0;
         fruitCombo3X = 0;
         fruitCombo4X = 0;
+        fruitCombo5X = 0;
         watermelon2XsingleArrow = 0;
         coconut2XsingleArrow = 0;
         hitfreeze = 0;
+        hitarrow = 0;
+        hitlaser = 0;
         hittime = 0;
         hittomoto = 0;
         hitinflator = 0;

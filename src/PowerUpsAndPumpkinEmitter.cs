@@ -35,7 +35,7 @@ public class PowerUpsAndPumpkinEmitter : Persistent<PowerUpsAndPumpkinEmitter>
         int prevIntreger = 0;
         // Any delay within 4 seconds of the last kept delay is zeroed. For example, 10, 12, 15
         // becomes 10, 0, 15. Spawns are therefore at least 5 seconds apart.
-        for (int i = 0; i < size - 2; i++)
+        for (int i = 0; i < size - 1; i++)
         {         
             if(fruitsInvokingTimeArray[i + 1] - fruitsInvokingTimeArray[prevIntreger] <= 4)
             {

@@ -48,10 +48,11 @@ public class PowerupsAndPumpkinMaker : MonoBehaviour
 
     /// <summary>
     /// One CancelInvoke already removes every pending invocation of the method. The loop and the
-    /// check repeat it harmlessly.
+    /// check repeat it harmlessly. A shoot still waiting on its extra delay is stopped too.
     /// </summary>
     public void stopInvokes()
     {
+        StopAllCoroutines();
         for (int i = 0; i < 4; i++)
         {
             CancelInvoke("checkingAndShooting");

@@ -50,8 +50,8 @@ public static class RandomLetter
 
     public static int getRandomNegativeOrPositive()
     {
-        // The result is -1, 0 or 1, since Next() is non-negative.
-        int num = (_random.Next() % 3) - 1;
+        // The result is -1 or 1, since Next() is non-negative.
+        int num = (_random.Next() % 2) * 2 - 1;
         return num;
     }
 

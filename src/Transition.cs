@@ -141,7 +141,7 @@ public class Transition : MonoBehaviour {
     }
 
     public void scaleToBack(float time, float sizex, float sizey) {
-        tween = LeanTween.scale(this.gameObject, new Vector3(0, 0, 0), time);
+        tween = LeanTween.scale(this.gameObject, new Vector3(sizex, sizey, 1f), time);
         tween.setOnComplete(onCompleteScaling).setEase(LeanTweenType.easeInBack);
     }
     
@@ -174,7 +174,7 @@ public class Transition : MonoBehaviour {
     private void waitsomesec() {
         tween = LeanTween.value(this.gameObject, 1f, 2f, 0.8f);
         tween.setOnComplete(deflectingTransitionEffect2);
-        tween.destroyOnComplete = true;
+        tween.destroyOnComplete = false;
     }
     private void deflectingTransitionEffect2() {
         tween = LeanTween.moveX(this.gameObject, -950, 0.09f);

@@ -34,6 +34,7 @@ public class TransitionHandler : MonoBehaviour {
 		internal Text referenceText;
 		bool destroy;
 		Transform myTransform;
+		Vector3 myPosition;
 
 		/// <summary>
 		/// When false, the object is switched off after its tween completes. It stays false until a
@@ -54,6 +55,7 @@ public class TransitionHandler : MonoBehaviour {
 		calBackFunForChangeState = Persistent<GameState>.Instance.changeState;
 	
 		myTransform = gameObject.transform;
+		myPosition = myTransform.position;
 	}
 
 
@@ -66,6 +68,7 @@ public class TransitionHandler : MonoBehaviour {
 				calBackFunForChangeState = Persistent<GameState>.Instance.changeState;
 
 				myTransform = gameObject.transform;
+				myPosition = myTransform.position;
 		}
 	
 
@@ -161,19 +164,19 @@ public class TransitionHandler : MonoBehaviour {
 
 		}
 		/// <summary>
-		/// Goes back to the Y captured in myTransform and clears both states. myTransform must
+		/// Goes back to the Y captured in myPosition and clears both states. myPosition must
 		/// already be set by Start or intiPosition.
 		/// </summary>
 		public void moveMyTransformY(float time,LeanTweenType leanType){
 
 				from_state = ""; to_state = "";
 				Debug.Log ("inactivate game screen");
-				tween = LeanTween.moveY (gameObject, myTransform.position.y, time);
+				tween = LeanTween.moveY (gameObject, myPosition.y, time);
 				tween.setOnComplete (noparameterCalBackFun).setEase (leanType);
 		}
 		public void moveMyTransformY(float time,LeanTweenType leanType,bool oncompletefunction,bool setactive){
 			
-				tween = LeanTween.moveY (gameObject, myTransform.position.y, time);
+				tween = LeanTween.moveY (gameObject, myPosition.y, time);
 				setActive = setactive;
 				if (oncompletefunction) {
 						tween.setOnComplete (onCompleteNoParam).setEase (leanType);
@@ -192,7 +195,7 @@ public class TransitionHandler : MonoBehaviour {
 		}
 
 		public void moveMyTransformX(float time,LeanTweenType leanType){
-		tween = LeanTween.moveX(gameObject, myTransform.position.x, time);
+		tween = LeanTween.moveX(gameObject, myPosition.x, time);
 
 
 		tween.setOnComplete(noparameterCalBackFun).setEase(leanType);

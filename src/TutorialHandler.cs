@@ -103,9 +103,10 @@ public class TutorialHandler : Persistent<TutorialHandler> {
 
 		/// <summary>
 		/// Runs as a completion listener of the exit tween, then removes itself so it runs once per
-		/// exit.
+		/// exit. A second exit after the frames are gone has none left to destroy.
 		/// </summary>
 		private void destroyFrames(){
+				if (tutorialFrames != null)
 				for (int i = 0; i < totalFrames; i++) {
 
 						if(tutorialFrames[i] != null)

@@ -30,7 +30,7 @@ public class WorldBgGet : MonoBehaviour {
 				// A 0 in PlayerData.map_array means the world is already owned, so it is selected
 				// and no coins are taken.
 				if(PlayerData.map_array[index] == 0){
-					GoogleAnalytics.Client.SendEventHit ("Game Over Screen", "Worlds", "World1" , 1);
+					GoogleAnalytics.Client.SendEventHit ("Game Over Screen", "Worlds", "World" + (index+1).ToString() , 1);
 						changeMapStatToSelected();
 				return;
 				}

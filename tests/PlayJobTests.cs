@@ -290,6 +290,15 @@ public class PlayJobTests : PlayTest
             Assert.False(Showing("TomatoSplash") && Alpha("TomatoSplash") > 0.01f, "the splash has faded");
             Wait(5f);
         }
+
+        // A new round starts its hit counters from 0.
+        Assert.Equal(1, PlayerData.hitarrow);
+        Do("tap PauseButton");
+        Wait(0.6f);
+        Do("tap Restart");
+        Wait(6f);
+        Assert.Equal("loop", State);
+        Assert.Equal(0, PlayerData.hitarrow);
         NoErrors();
     }
 
@@ -326,6 +335,17 @@ public class PlayJobTests : PlayTest
         Assert.Empty(ArrowsIn(false));
         Wait(0.2f);
         Assert.Single(ArrowsIn(false));
+
+        // A freeze forced off while it fades in leaves nothing pending to cut short the next one.
+        Do("call Freeze.turnOnFreezmode");
+        Wait(0.1f);
+        Do("call Freeze.forceTurnOff");
+        Wait(1f);
+        Do("call Freeze.turnOnFreezmode");
+        Wait(8f);
+        Assert.Equal(0.6f, Time.timeScale);
+        Wait(2f);
+        Assert.Equal(1f, Time.timeScale);
         NoErrors();
     }
 
@@ -465,6 +485,14 @@ public class PlayJobTests : PlayTest
         Do("tap Resume");
         Wait(0.6f);
         Assert.False(Showing("PausePopup"));
+        Assert.Equal("loop", State);
+        Assert.Equal(1f, Time.timeScale);
+
+        // Resume while the popup still slides in: play goes on.
+        Do("tap PauseButton");
+        Wait(0.25f);
+        Do("tap Resume");
+        Wait(0.6f);
         Assert.Equal("loop", State);
         Assert.Equal(1f, Time.timeScale);
 

@@ -6,7 +6,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>The public calls and helpers P1 to P5: run as another script would call them.</summary>
+/// <summary>The public calls and helpers P1 to P6: run as another script would call them.</summary>
 public class PublicCallTests : GameTest
 {
     static string Short(string name) { return name.Substring(name.LastIndexOf('/') + 1); }
@@ -166,6 +166,10 @@ public class PublicCallTests : GameTest
         Wait(0.4f);
         Assert.Equal(2f, mover.transform.localScale.x, 2);
         Assert.Equal(3, calls);
+        t.scaleToBack(0.3f, 1.5f, 0.5f);
+        Wait(0.4f);
+        Assert.Equal(new Vector2(1.5f, 0.5f), (Vector2)mover.transform.localScale);
+        Assert.Equal(4, calls);
         t.rotateTo(90, 0.2f);
         Wait(0.3f);
         Assert.Equal(90f, mover.transform.eulerAngles.z, 1);
@@ -177,9 +181,22 @@ public class PublicCallTests : GameTest
         t.deflectingTransitionEffectX(0.2f);
         Wait(0.5f);
         Assert.Equal(0f, mover.transform.position.x, 1);
-        Wait(1f);
+        Wait(0.55f);
+        Assert.True(mover != null && mover.transform.position.x < -10, "the hold ends in the slide out");
+        Wait(0.5f);
         Assert.True(mover == null);
-        Assert.Equal(3, calls);
+        Assert.Equal(4, calls);
+
+        // TransitionHandler.moveMyTransformY takes a moved object back to where it started.
+        GameObject panel = new GameObject("Panel", typeof(RectTransform));
+        panel.transform.position = new Vector3(0, 40, 0);
+        TransitionHandler handler = panel.AddComponent<TransitionHandler>();
+        Engine.Step(Player.FrameTime);
+        handler.moveY(0.2f, 400, LeanTweenType.linear, false);
+        Wait(0.3f);
+        handler.moveMyTransformY(0.2f, LeanTweenType.linear);
+        Wait(0.3f);
+        Assert.Equal(40f, panel.transform.position.y, 1);
 
         // ShakeEffect shakes the camera and leaves it at (1, 1).
         Do("call ShakeEffect.shakeEffect");
@@ -312,7 +329,7 @@ public class PublicCallTests : GameTest
         Assert.Equal(50, n.Length);
         Assert.All(n, v => Assert.InRange(v, -5, 4));
         Assert.All(Enumerable.Range(0, 100).Select(_ => RandomLetter.getRandomXposition(-240, -120)), v => Assert.InRange(v, -240, -121));
-        Assert.Equal(new[] { -1, 0, 1 }, Enumerable.Range(0, 300).Select(_ => RandomLetter.getRandomNegativeOrPositive()).Distinct().OrderBy(v => v));
+        Assert.Equal(new[] { -1, 1 }, Enumerable.Range(0, 300).Select(_ => RandomLetter.getRandomNegativeOrPositive()).Distinct().OrderBy(v => v));
 
         var table = new MultiKeyDictionary<string, int, string>();
         table["apple"][1] = "one";
@@ -326,5 +343,17 @@ public class PublicCallTests : GameTest
         Assert.Equal(2, table.Count);
         Assert.Empty(table["plum"]);
         Assert.Equal(3, table.Count);
+    }
+
+    [Fact]
+    public void P6_Singleton_LookedUpBeforeItsAwake_StaysTheOne()
+    {
+        Engine.NewScene();
+        SaveAndLoad loader = new GameObject("SaveAndLoad").AddComponent<SaveAndLoad>();
+        Assert.Same(loader, Persistent<SaveAndLoad>.Instance);
+        Engine.LoadScene();
+        Engine.Step(Player.FrameTime);
+        Assert.True(loader != null, "its own Awake kept it");
+        Assert.Same(loader, Persistent<SaveAndLoad>.Instance);
     }
 }

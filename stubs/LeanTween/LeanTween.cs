@@ -3,8 +3,8 @@
 // rotate, fade or count values over scaled time, updated once a frame by a hidden updater object
 // the library makes for itself; each starts from the object's value when it starts (after its
 // delay), reaches its target exactly at the end, eased by its LeanTweenType, then calls its
-// onComplete once. A tween whose object is destroyed stops without its callback. Events go to the
-// listeners added for their id. src/LTEvent.cs is the event type.
+// onComplete once. A tween whose object is destroyed, or that is cancelled, stops without its
+// callback. Events go to the listeners added for their id. src/LTEvent.cs is the event type.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -281,6 +281,12 @@ public class LeanTween : MonoBehaviour
             c.a = a;
             renderer.material.color = c;
         }
+    }
+
+    /// <summary>Drops every tween of the object; none of them completes.</summary>
+    public static void cancel(GameObject gameObject)
+    {
+        tweens.RemoveAll(t => t.target == gameObject);
     }
 
     public static void addListener(GameObject caller, int eventId, Action<LTEvent> callback)
