@@ -5,10 +5,10 @@ using UnityEngine.UI;
 using static Build;
 
 /// <summary>
-/// The game's scene and prefabs, made in code as ../shared/SCENE.md lists them: the singletons,
-/// the menu canvas (shown) and the game canvas (hidden until Play), every Inspector field a job
-/// reads and the buttons the Inspector wires. Prefabs are registered under the Resources paths the
-/// scripts load. Art is blank.
+/// The game's scene and prefabs, made in code: the singletons, the menu canvas (shown) and the
+/// game canvas (hidden until Play), every Inspector field the scripts read and the buttons the
+/// Inspector wires. Prefabs are registered under the Resources paths the scripts load. Art is
+/// blank.
 /// </summary>
 public static class GameScene
 {

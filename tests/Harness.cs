@@ -110,13 +110,20 @@ public abstract class GameTest : IDisposable
     /// <summary>Screen pixels of a world point.</summary>
     protected static Vector2 ScreenOf(Vector2 world) { return new Vector2(world.x + 640, world.y + 360); }
 
+    protected static Vector2 Pivot { get { return ScreenOf(GameScene.BowPivot); } }
+
+    /// <summary>The screen point a drag back from the pivot reaches to aim at the angle.</summary>
+    protected static Vector2 Back(float angle, float pull)
+    {
+        float a = angle * (float)Math.PI / 180f;
+        return Pivot - new Vector2((float)Math.Cos(a), (float)Math.Sin(a)) * pull;
+    }
+
     /// <summary>Press on the bow, drag back along the aim by the pull, release: one shot.</summary>
     protected void Shoot(float angleDegrees, float pull = GameScene.FullPull)
     {
-        Vector2 pivot = ScreenOf(GameScene.BowPivot);
-        float a = angleDegrees * (float)Math.PI / 180f;
-        Vector2 back = pivot - new Vector2((float)Math.Cos(a), (float)Math.Sin(a)) * pull;
-        Do($"press {pivot.x} {pivot.y}", $"drag {back.x} {back.y}", $"drag {back.x} {back.y}", $"release {back.x} {back.y}");
+        Vector2 back = Back(angleDegrees, pull);
+        Do($"press {Pivot.x} {Pivot.y}", $"drag {back.x} {back.y}", $"drag {back.x} {back.y}", $"release {back.x} {back.y}");
     }
 
     /// <summary>The angle from the bow to where the fruit will be when a full-pull arrow gets there.</summary>

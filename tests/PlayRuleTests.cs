@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>The rules the play jobs rest on, driven through the game's own objects in a running round.</summary>
+/// <summary>The rules rounds rest on, driven through the game's own objects in a running round.</summary>
 public class PlayRuleTests : PlayTest
 {
     static int Made(string name) { return Engine.Objects.Count(o => o.name == "prefabs/FruitsPrefab/" + name); }

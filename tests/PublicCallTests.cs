@@ -6,7 +6,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>The public calls and helpers P1 to P6: run as another script would call them.</summary>
+/// <summary>The public calls and helpers: run as another script would call them.</summary>
 public class PublicCallTests : GameTest
 {
     static string Short(string name) { return name.Substring(name.LastIndexOf('/') + 1); }
@@ -43,7 +43,7 @@ public class PublicCallTests : GameTest
     static int Stat(int slot) { return PlayerData.achievementstat[slot]; }
 
     [Fact]
-    public void P1_AchievementSlotTurnsOneOnceItsConditionHolds_AndStays()
+    public void AchievementSlotTurnsOneOnceItsConditionHolds_AndStays()
     {
         Start(returning: true);
         // slot (checked by achievementCheck<slot>), its counter, a value that falls short, one that holds
@@ -85,7 +85,7 @@ public class PublicCallTests : GameTest
     }
 
     [Fact]
-    public void P2_Spawners_NamedFruitAppearAtTheirTimes_StopCallsCancelPending()
+    public void Spawners_NamedFruitAppearAtTheirTimes_StopCallsCancelPending()
     {
         QuietRound();
         Assert.Empty(Watch(3f));
@@ -145,7 +145,7 @@ public class PublicCallTests : GameTest
     }
 
     [Fact]
-    public void P3_Effects_TransitionChain_ValueCount_Line_FontColour_Popups_Clips_Fade()
+    public void Effects_TransitionChain_ValueCount_Line_FontColour_Popups_Clips_Fade()
     {
         Start(returning: true);
         Wait(3.5f);
@@ -291,7 +291,7 @@ public class PublicCallTests : GameTest
     }
 
     [Fact]
-    public void P4_EventDemo_TapRecoloursAll_FartherLater_JWhileTappingMakesThemJump()
+    public void EventDemo_TapRecoloursAll_FartherLater_JWhileTappingMakesThemJump()
     {
         EventsScene.Load();
         Engine.Step(Player.FrameTime);
@@ -317,7 +317,7 @@ public class PublicCallTests : GameTest
     }
 
     [Fact]
-    public void P5_RandomLetter_Ranges_MultiKeyDictionary_TwoKeyLookUps()
+    public void RandomLetter_Ranges_MultiKeyDictionary_TwoKeyLookUps()
     {
         var letters = Enumerable.Range(0, 400).Select(_ => RandomLetter.GetLetter()).ToList();
         Assert.Equal(new[] { 'a', 'b' }, letters.Distinct().OrderBy(c => c));
@@ -346,7 +346,7 @@ public class PublicCallTests : GameTest
     }
 
     [Fact]
-    public void P6_Singleton_LookedUpBeforeItsAwake_StaysTheOne()
+    public void Singleton_LookedUpBeforeItsAwake_StaysTheOne()
     {
         Engine.NewScene();
         SaveAndLoad loader = new GameObject("SaveAndLoad").AddComponent<SaveAndLoad>();

@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>The rules the menu jobs rest on: saved data, the game state's accepted states, the world shop's price check.</summary>
+/// <summary>The rules the menu rests on: saved data, the game state's accepted states, the world shop's price check.</summary>
 public class SaveStateShopTests : GameTest
 {
 

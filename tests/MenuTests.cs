@@ -9,8 +9,8 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>The menu jobs M1 to M9, played with the example's commands from its start.</summary>
-public class MenuJobTests : GameTest
+/// <summary>The menu, played with the example's commands from its start.</summary>
+public class MenuTests : GameTest
 {
     /// <summary>A later run: the game's statics start afresh, the saved data stays.</summary>
 
@@ -30,7 +30,7 @@ public class MenuJobTests : GameTest
     void MenuUp() { Start(); Wait(3.5f); Assert.True(Showing("Play")); }
 
     [Fact]
-    public void M1_StartUp_LoadsData_FadesIn_ThenLogo_ThenButtons_NoBanner()
+    public void StartUp_LoadsData_FadesIn_ThenLogo_ThenButtons_NoBanner()
     {
         Seed("newuser\tint\t1", "bestscore\tint\t70", "coins\tint\t40");
         Start();
@@ -57,7 +57,7 @@ public class MenuJobTests : GameTest
     }
 
     [Fact]
-    public void M2_Play_ReturningPlayer_ButtonsLeave_Fades_CanvasSwaps_RoundStarts()
+    public void Play_ReturningPlayer_ButtonsLeave_Fades_CanvasSwaps_RoundStarts()
     {
         Start(returning: true);
         Wait(3.5f);
@@ -78,7 +78,7 @@ public class MenuJobTests : GameTest
     }
 
     [Fact]
-    public void M3_Play_NewPlayer_TutorialPagesThenRound_NextRunGoesStraightToPlay()
+    public void Play_NewPlayer_TutorialPagesThenRound_NextRunGoesStraightToPlay()
     {
         MenuUp();
         Do("tap Play");
@@ -119,7 +119,7 @@ public class MenuJobTests : GameTest
     }
 
     [Fact]
-    public void M4_Settings_VibrateFlipsLabel_AndTheChoiceShowsAfterRestart()
+    public void Settings_VibrateFlipsLabel_AndTheChoiceShowsAfterRestart()
     {
         MenuUp();
         Do("tap Settings");
@@ -148,7 +148,7 @@ public class MenuJobTests : GameTest
     }
 
     [Fact]
-    public void M4_Settings_ResetOk_DropMail_Tutorial_Close()
+    public void Settings_ResetOk_DropMail_Tutorial_Close()
     {
         Seed("newuser\tint\t1", "bestscore\tint\t900", "coins\tint\t300");
         MenuUp();
@@ -206,7 +206,7 @@ public class MenuJobTests : GameTest
     }
 
     [Fact]
-    public void M5_FreeCoins_RateUs_Facebook_Close_MoreGames_FollowGPlus()
+    public void FreeCoins_RateUs_Facebook_Close_MoreGames_FollowGPlus()
     {
         MenuUp();
         Do("tap FreeCoins");
@@ -243,7 +243,7 @@ public class MenuJobTests : GameTest
     }
 
     [Fact]
-    public void M6_Sound_TurnsOffAndOn_NoSoundWhileOff()
+    public void Sound_TurnsOffAndOn_NoSoundWhileOff()
     {
         MenuUp();
         Do("tap Sound");
@@ -263,7 +263,7 @@ public class MenuJobTests : GameTest
     }
 
     [Fact]
-    public void M7_Exit_BackShowsConfirm_NoCloses_YesQuits()
+    public void Exit_BackShowsConfirm_NoCloses_YesQuits()
     {
         MenuUp();
         Do("back");
@@ -279,7 +279,7 @@ public class MenuJobTests : GameTest
     }
 
     [Fact]
-    public void M8_WorldShop_OwnedAndLocked_SelectOwned_NotEnoughCoins_ChangeBg()
+    public void WorldShop_OwnedAndLocked_SelectOwned_NotEnoughCoins_ChangeBg()
     {
         Seed("newuser\tint\t1", "coins\tint\t5000");
         MenuUp();
@@ -311,7 +311,7 @@ public class MenuJobTests : GameTest
     }
 
     [Fact]
-    public void M8_WorldShop_BuyLockedWorld_WithEnoughCoins()
+    public void WorldShop_BuyLockedWorld_WithEnoughCoins()
     {
         Seed("newuser\tint\t1", "coins\tint\t25000");
         MenuUp();
@@ -331,7 +331,7 @@ public class MenuJobTests : GameTest
     }
 
     [Fact]
-    public void M9_Achievements_Shop_Leaderboard_ClickSoundAndHit()
+    public void Achievements_Shop_Leaderboard_ClickSoundAndHit()
     {
         MenuUp();
         int played = Engine.SoundsPlayed.Count;

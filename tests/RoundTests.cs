@@ -28,15 +28,6 @@ public abstract class PlayTest : GameTest
         return a > 180 ? a - 360 : a;
     }
 
-    protected static Vector2 Pivot { get { return ScreenOf(GameScene.BowPivot); } }
-
-    /// <summary>The screen point a drag back from the pivot reaches to aim at the angle.</summary>
-    protected static Vector2 Back(float angle, float pull)
-    {
-        float a = angle * (float)Math.PI / 180f;
-        return Pivot - new Vector2((float)Math.Cos(a), (float)Math.Sin(a)) * pull;
-    }
-
     protected static string At(Vector2 p) { return p.x + " " + p.y; }
 
     protected static IEnumerable<ArrowController> ArrowsIn(bool flying)
@@ -142,11 +133,11 @@ public abstract class PlayTest : GameTest
     }
 }
 
-/// <summary>The play jobs G1 to G7 of JOBS.md, played with the example's commands.</summary>
-public class PlayJobTests : PlayTest
+/// <summary>Rounds, played with the example's commands.</summary>
+public class RoundTests : PlayTest
 {
     [Fact]
-    public void G1_RoundStartsWithCountdownBowOfTwentyArrowsAndFruit()
+    public void RoundStartsWithCountdownBowOfTwentyArrowsAndFruit()
     {
         Start(returning: true);
         Wait(3.5f);
@@ -191,7 +182,7 @@ public class PlayJobTests : PlayTest
     }
 
     [Fact]
-    public void G2_DragAndReleaseShootsAlongTheAimAndReloads()
+    public void DragAndReleaseShootsAlongTheAimAndReloads()
     {
         PlayRound();
         int sounds = Sounds("arrow");
@@ -219,7 +210,7 @@ public class PlayJobTests : PlayTest
     }
 
     [Fact]
-    public void G3_ShotThroughFruitScoresWithBurst_TwoFruitGiveAnArrowBack()
+    public void ShotThroughFruitScoresWithBurst_TwoFruitGiveAnArrowBack()
     {
         PlayRound();
         // A flying fruit shot down: gone, 50 points, the splash sound, its burst where it was hit.
@@ -265,7 +256,7 @@ public class PlayJobTests : PlayTest
     }
 
     [Fact]
-    public void G4_BonusArrowAndTomato()
+    public void BonusArrowAndTomato()
     {
         PlayRound();
         Calm();
@@ -310,7 +301,7 @@ public class PlayJobTests : PlayTest
     }
 
     [Fact]
-    public void G4_FreezeDimsSlowsTimeAndSpeedsArrowsUntilItEnds()
+    public void FreezeDimsSlowsTimeAndSpeedsArrowsUntilItEnds()
     {
         PlayRound();
         Calm();
@@ -350,7 +341,7 @@ public class PlayJobTests : PlayTest
     }
 
     [Fact]
-    public void G4_InflatorGrowsFruitForTenSeconds()
+    public void InflatorGrowsFruitForTenSeconds()
     {
         PlayRound();
         Calm();
@@ -371,7 +362,7 @@ public class PlayJobTests : PlayTest
     }
 
     [Fact]
-    public void G4_LaserShowsForItsDurationWithNoPowerUpsMeanwhile()
+    public void LaserShowsForItsDurationWithNoPowerUpsMeanwhile()
     {
         PlayRound();
         Calm();
@@ -390,7 +381,7 @@ public class PlayJobTests : PlayTest
     }
 
     [Fact]
-    public void G5_LastArrowEndsRoundWithScoreAndBestSavedForLaterRuns()
+    public void LastArrowEndsRoundWithScoreAndBestSavedForLaterRuns()
     {
         PlayRound();
         Find<FruitsPowerUps>().stopFruitMachine();
@@ -428,7 +419,7 @@ public class PlayJobTests : PlayTest
     }
 
     [Fact]
-    public void G6_ReplayStartsANewRound_HomeReturnsToTheMenu()
+    public void ReplayStartsANewRound_HomeReturnsToTheMenu()
     {
         PlayRound();
         ShootAll();
@@ -468,7 +459,7 @@ public class PlayJobTests : PlayTest
     }
 
     [Fact]
-    public void G7_PauseStopsTimeAndResumeRestartEndGameWork()
+    public void PauseStopsTimeAndResumeRestartEndGameWork()
     {
         PlayRound();
         Wait(1f);
