@@ -59,7 +59,7 @@ public class EventListenersScatteredCS : MonoBehaviour {
 	void OnCollisionEnter (Collision collision) {
 		// Layer 2 is skipped, so contact with it never sets a new spin.
 		if(collision.gameObject.layer != 2){
-			towardsRotation = new Vector3(0f, 0f, (float)Random.Range (-180, 180));
+			towardsRotation = new Vector3(0f, 0f, Random.Range (-180, 180));
 		}
 	}
 	

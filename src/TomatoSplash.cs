@@ -28,7 +28,7 @@ public class TomatoSplash : Persistent<TomatoSplash> {
 				// The last splash faded out, so this one comes back opaque first. The duaration
 				// argument is ignored and the fade length comes from PlayerData.tomato_duration.
 				LeanTween.alpha (gameObject, 1, 0);
-				tweenalpha = LeanTween.alpha (gameObject, 0,  (float)PlayerData.tomato_duration);
+				tweenalpha = LeanTween.alpha (gameObject, 0,  PlayerData.tomato_duration);
 				tweenalpha.setOnComplete(tomatoeffectCompleted);
 
 		}

@@ -248,7 +248,7 @@ public class TransitionHandler : MonoBehaviour {
 		{
 				referenceText = textparam.GetComponent<Text>();
 				// The count always starts at 0. The from argument is not used.
-				tween = LeanTween.value(gameObject, 	TextUpdate_BySlotAniamtion, 0f, (float)to, time);//LeanTween object to track which animation happenig
+				tween = LeanTween.value(gameObject, 	TextUpdate_BySlotAniamtion, 0f, to, time);//LeanTween object to track which animation happenig
 				
 				tween.setOnComplete (onCompleteNoParam);
 				

@@ -17,7 +17,7 @@ public class Vibrate_toggle : MonoBehaviour {
 		public void toggle_VibrateOn(){
 		
 			gameObject.GetComponentInChildren<Text>().text = "Vibrate On" ;
-				PlayerData.Vibrate_isOn=(bool)true;
+				PlayerData.Vibrate_isOn=true;
 				PlayerPrefs.SetInt ("vibrateIsOn", 1);
 
 
@@ -28,7 +28,7 @@ public class Vibrate_toggle : MonoBehaviour {
 		public void toggle_VibrateOfF(){
 		
 				gameObject.GetComponentInChildren<Text>().text = "Vibrate Off" ;
-				PlayerData.Vibrate_isOn=(bool)false;
+				PlayerData.Vibrate_isOn=false;
 				PlayerPrefs.SetInt ("vibrateIsOn", 0);
 
 
