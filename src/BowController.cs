@@ -149,7 +149,6 @@ public class BowController : Persistent<BowController> {
                     {
                         // Enable bow control
                         canControl = true;
-                        Vector3 value = Input.mousePosition;
                     }
                 }
             }
@@ -298,7 +297,6 @@ public class BowController : Persistent<BowController> {
     }
 
     Vector2 GetDirectionFromResetPosition(){
-        Vector2 a = TargetVector.position - ArrowHolder.transform.position;
-        return a;
+        return TargetVector.position - ArrowHolder.transform.position;
     }
 }

@@ -60,13 +60,10 @@ public class Fruit : MonoBehaviour
 
     public void init()
         {
-        int rndirectionnumber; 
         // Values 1 to 10 give five even and five odd results, so spin direction is -1 or 1 with
         // equal odds.
-        int rnd2 = rand.Next(1, 11);
-        if (rnd2 % 2 == 0) rndirectionnumber = -1;
-          else rndirectionnumber = 1; 
-        rotationDirection = rndirectionnumber;
+        if (rand.Next(1, 11) % 2 == 0) rotationDirection = -1;
+          else rotationDirection = 1; 
 
         forceY = GameData.forceY;
         rigidbdy.isKinematic = false;

@@ -130,7 +130,6 @@ public class GameLoop : MainGUI
 
     private void initialiseBow()
         {
-        string bowname = string.Empty;
         string arrowname = "Arrow_Default";
 
         if (Bow == null)

@@ -11,14 +11,11 @@ public static class RandomLetter
     public static char GetLetter()
     {
         // The result is only 'a' or 'b', because the upper bound is exclusive.
-        int num = _random.Next(0, 2);
-        char let = (char)('a' + num);
-        return let;
+        return (char)('a' + _random.Next(0, 2));
     }
     public static int getRandomNumber()
     {
-        int num = _random.Next(0,10); 
-        return num;
+        return _random.Next(0,10);
     }
 
     /// <summary>
@@ -44,15 +41,13 @@ public static class RandomLetter
     }
     public static int getRandomXposition(int min, int max)
     {
-        int num = _random.Next(min,max);
-        return num;
+        return _random.Next(min,max);
     }
 
     public static int getRandomNegativeOrPositive()
     {
         // The result is -1 or 1, since Next() is non-negative.
-        int num = (_random.Next() % 2) * 2 - 1;
-        return num;
+        return (_random.Next() % 2) * 2 - 1;
     }
 
 }
