@@ -83,7 +83,7 @@ public class ArrowController : MonoBehaviour {
         {
 
             // A multi-hit of 2 or more fruit earns one extra arrow and a bonus of fruithitpoints
-            // per fruit, on top of the 50 each hit already gave.
+            // per fruit, on top of the fruithitpoints each hit already gave.
             if (totalFruitHit >= 2)
             {
                 Persistent<BowController>.Instance.incrementArrow(1);
@@ -141,7 +141,7 @@ public class ArrowController : MonoBehaviour {
         {
             PlayerData.totalhitfruit++;
             PlayerData.hitarrow++;
-            PlayerData._currentSessionScore += 50;
+            PlayerData._currentSessionScore += GameData.fruithitpoints;
             Persistent<BowController>.Instance.incrementArrow(3);
             Persistent<ObjectClassPool>.Instance.createDeflectorSplash(gameObject.transform, collide.transform.position.x, collide.transform.position.y);
 
@@ -151,7 +151,7 @@ public class ArrowController : MonoBehaviour {
            
             PlayerData.totalhitfruit++;
             PlayerData.hitfreeze++;
-            PlayerData._currentSessionScore += 50;
+            PlayerData._currentSessionScore += GameData.fruithitpoints;
             Persistent<Freeze>.Instance.turnOnFreezmode();
             Persistent<ObjectClassPool>.Instance.createFreezSplash(gameObject.transform, collide.transform.position.x, collide.transform.position.y);
 
@@ -176,7 +176,7 @@ public class ArrowController : MonoBehaviour {
             Persistent<achivemnt>.Instance.inflate++;
 
             PlayerData.totalFruitHitinaGamePlay++;
-            PlayerData._currentSessionScore += 50;
+            PlayerData._currentSessionScore += GameData.fruithitpoints;
             Persistent<ObjectClassPool>.Instance.createInflatorSplash(gameObject.transform, collide.transform.position.x, collide.transform.position.y);
             PlayerData.hitinflator++;
 
@@ -191,7 +191,7 @@ public class ArrowController : MonoBehaviour {
             PlayerData.hitlaser++;
             Persistent<achivemnt>.Instance.laser++;
             PlayerData.totalFruitHitinaGamePlay++;
-            PlayerData._currentSessionScore += 50;
+            PlayerData._currentSessionScore += GameData.fruithitpoints;
             Persistent<ObjectClassPool>.Instance.createLaserSplash(gameObject.transform, collide.transform.position.x, collide.transform.position.y);
             Persistent<Laser>.Instance.turnOnLaser();
             Persistent<ObjectClassPool>.Instance.laserModeIsOnScreen = true;
@@ -200,7 +200,7 @@ public class ArrowController : MonoBehaviour {
         // Only regular fruit increment totalFruitHit, so power-ups never count toward a combo.
         if (item.name == "prefabs/FruitsPrefab/Apple")
         {
-            PlayerData._currentSessionScore += 50;
+            PlayerData._currentSessionScore += GameData.fruithitpoints;
             PlayerData.totalFruitHitinaGamePlay++;
             Persistent<ObjectClassPool>.Instance.createAppleParticleEffects(gameObject.transform, collide.transform.position.x, collide.transform.position.y);
             Apple++;
@@ -209,7 +209,7 @@ public class ArrowController : MonoBehaviour {
         }
         else if (item.name == "prefabs/FruitsPrefab/Banana")
         {
-            PlayerData._currentSessionScore += 50;
+            PlayerData._currentSessionScore += GameData.fruithitpoints;
             PlayerData.totalFruitHitinaGamePlay++;
             Banana++;
             totalFruitHit++;
@@ -218,7 +218,7 @@ public class ArrowController : MonoBehaviour {
         }
         else if (item.name == "prefabs/FruitsPrefab/Dragonfruit")
         {
-            PlayerData._currentSessionScore += 50;
+            PlayerData._currentSessionScore += GameData.fruithitpoints;
             PlayerData.totalFruitHitinaGamePlay++;
             Dragonfruit++;
             totalFruitHit++;
@@ -227,7 +227,7 @@ public class ArrowController : MonoBehaviour {
         }
         else if (item.name == "prefabs/FruitsPrefab/Kewi")
         {
-            PlayerData._currentSessionScore += 50;
+            PlayerData._currentSessionScore += GameData.fruithitpoints;
             PlayerData.totalFruitHitinaGamePlay++;
             PlayerData.Kewi++;
             Persistent<ObjectClassPool>.Instance.createKewiParticleEffects(gameObject.transform, collide.transform.position.x, collide.transform.position.y);
@@ -236,7 +236,7 @@ public class ArrowController : MonoBehaviour {
         }
         else if (item.name == "prefabs/FruitsPrefab/Orange")
         {
-            PlayerData._currentSessionScore += 50;
+            PlayerData._currentSessionScore += GameData.fruithitpoints;
             PlayerData.totalFruitHitinaGamePlay++;
             Orange++;
             totalFruitHit++;
@@ -246,7 +246,7 @@ public class ArrowController : MonoBehaviour {
 
         else if (item.name == "prefabs/FruitsPrefab/Pineapple")
         {
-            PlayerData._currentSessionScore += 50;
+            PlayerData._currentSessionScore += GameData.fruithitpoints;
             PlayerData.totalFruitHitinaGamePlay++;
             Pineapple++;
             totalFruitHit++;
@@ -255,7 +255,7 @@ public class ArrowController : MonoBehaviour {
         }
         else if (item.name == "prefabs/FruitsPrefab/Watermelon")
         {
-            PlayerData._currentSessionScore += 50;
+            PlayerData._currentSessionScore += GameData.fruithitpoints;
             PlayerData.totalFruitHitinaGamePlay++;
             Watermelon++;
             totalFruitHit++;
@@ -264,7 +264,7 @@ public class ArrowController : MonoBehaviour {
         }
         else if (item.name == "prefabs/FruitsPrefab/Cocunut")
         {
-            PlayerData._currentSessionScore += 50;
+            PlayerData._currentSessionScore += GameData.fruithitpoints;
             PlayerData.totalFruitHitinaGamePlay++;
             Cocunut++;
             totalFruitHit++;
