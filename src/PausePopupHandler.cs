@@ -74,7 +74,7 @@ public class PausePopupHandler : Persistent<PausePopupHandler>
         Persistent<BlackScreenForWindowsHandler>.Instance.inactivateBlackScreen();
         Time.timeScale = 1.0f;
         // This is a one-shot subscription. changeStateToLoop removes itself, so repeated resumes
-        // do not stack handlers. A slide-in still running no longer ends in paused.
+        // do not stack handlers. A slide-in still running then does not end in paused.
         transitionHandler.calBackFunNoParameter -= paused;
         transitionHandler.calBackFunNoParameter += changeStateToLoop;
         inactivatePausePopUp();

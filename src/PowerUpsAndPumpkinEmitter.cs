@@ -97,7 +97,7 @@ public class PowerUpsAndPumpkinEmitter : Persistent<PowerUpsAndPumpkinEmitter>
     {
 
         float powerUpEmittedupto = 0;
-        // Scanning starts at index, which stays 0 in the shown code. Zeroed slots are skipped, so
+        // Scanning starts at index, which nothing changes from 0. Zeroed slots are skipped, so
         // the emitters share the pool without duplicates.
         for (int i = index; i < fruitsInvokingTimeArray.Length; i++)
         {

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// These are static tuning tables. They appear to be indexed by a level, from 0 to 3.
+/// These are static tuning tables, indexed by a power-up's level, from 0 to 3.
 /// </summary>
 public sealed class PowerUpsData
 {

@@ -12,7 +12,7 @@ public class ScoreHelper : Persistent<ScoreHelper>
 
     public void achievmentCheckAll()
     {           // call once on start when score handler is initialized
-        // All of these achievement methods are empty in the shown code, so this call does nothing.
+        // All of these achievement methods are empty, so this call does nothing.
         achievement1();
         achievement2();
         achievement3();

@@ -29,7 +29,7 @@ public class SettingPopupHandler : Persistent<SettingPopupHandler>
     void Start()
     {
         getAllReference();
-        // The starting Y position is recorded but not read in the shown code.
+        // The starting Y position is recorded but not read.
         startYposiion = this.gameObject.transform.position.y;
         addTouchListenerToBtns();
     }
