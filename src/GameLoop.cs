@@ -135,7 +135,7 @@ public class GameLoop : MainGUI
         if (Bow == null)
             {
             // The bow is created once and reused across sessions.
-            Bow = Instantiate(Resources.Load("BOW_default") as GameObject, new Vector3(-850, -150), Quaternion.identity) as GameObject;
+            Bow = Instantiate(Resources.Load("BOW_default"), new Vector3(-850, -150), Quaternion.identity) as GameObject;
             }
         if (Bow.GetComponent<TransitionHandler>() == null)
             {
