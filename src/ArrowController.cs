@@ -28,7 +28,7 @@ public class ArrowController : MonoBehaviour {
     internal bool state;
 
     /// <summary>
-    /// Pooled or re-enabled arrows stay parked until Instantiate launches them.
+    /// Pooled or re-enabled arrows stay parked until launch is called.
     /// </summary>
     void OnEnable(){
         canFly = false;
@@ -42,7 +42,7 @@ public class ArrowController : MonoBehaviour {
     void getAllReferencesANDInitialise(){
         rigidbdy = GetComponent<Rigidbody2D>();
         // Kinematic until launch so the arrow sits on the bow without falling; the bow clears this
-        // just before calling Instantiate.
+        // just before calling launch.
         rigidbdy.isKinematic = true;
     }
 
@@ -50,7 +50,7 @@ public class ArrowController : MonoBehaviour {
     /// Launches the arrow; velocity is the aim vector scaled by GameData.ArrowSpeed, e.g. (2, 1) at
     /// speed 10 gives (20, 10).
     /// </summary>
-    public void Instantiate(Vector2 velocityAsParam,Transform launchPosition){
+    public void launch(Vector2 velocityAsParam,Transform launchPosition){
 
         canFly = true;
         rigidbdy.velocity = new Vector2(velocityAsParam.x * GameData.ArrowSpeed,velocityAsParam.y * GameData.ArrowSpeed);

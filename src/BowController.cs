@@ -285,7 +285,7 @@ public class BowController : Persistent<BowController> {
     void lastInitBeforeLaunch(Vector2 v0){
         // Must be non-kinematic before the velocity is set, or the arrow would not move.
         arrowprefab.GetComponent<ArrowController>().rigidbdy.isKinematic = false;
-        arrowprefab.GetComponent<ArrowController>().Instantiate(v0,arrowprefab.transform);
+        arrowprefab.GetComponent<ArrowController>().launch(v0,arrowprefab.transform);
         resetBow();
     }
 
