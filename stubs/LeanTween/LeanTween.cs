@@ -286,6 +286,9 @@ public class LeanTween : MonoBehaviour
     /// <summary>Drops every tween of the object; none of them completes.</summary>
     public static void cancel(GameObject gameObject)
     {
+        // Marked done as well, so a cancel from a callback also stops this frame's later updates.
+        foreach (LTDescr tween in tweens)
+            if (tween.target == gameObject) tween.done = true;
         tweens.RemoveAll(t => t.target == gameObject);
     }
 
